@@ -8,7 +8,7 @@ public class BonusHammer : Bonus
 		base.CallHit(sender);
 		foreach (Collider c in Physics.OverlapSphere(transform.position, 30f)){
 			Fruit script = (Fruit)c.gameObject.GetComponent(typeof(Fruit));
-			if (script != null && script.State == eState.Normal && script.MustExplode)
+			if (script != null && script.State == eState.Alive && script.MustExplode)
 				script.IwInputDown(null);
 		}
 	}

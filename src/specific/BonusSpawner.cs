@@ -25,7 +25,7 @@ public class BonusSpawner
 	}
 
 	public Bonus.eType TimePasses(float p_nTimePassed){
-		if (m_Mode != LevelController.eMode.Fruits) return Bonus.eType.Any;
+		if (m_Mode != LevelController.eMode.Normal) return Bonus.eType.Any;
 		
 		m_nTimeToSpawnCurrent -= p_nTimePassed;
 		

@@ -9,7 +9,7 @@ public class BonusTimer : Bonus
 	#region monobehaviour
 	
 	public override void IwInputDown(InputWrapperEventArgs args){
-		if (State!=eState.Normal) return;
+		if (State!=eState.Alive) return;
 		
 		m_nTimeSlow = 1.2f;
 		base.IwInputDown(args);

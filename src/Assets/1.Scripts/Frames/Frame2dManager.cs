@@ -5,6 +5,7 @@ public class Frame2dManager : MonoBehaviour
 	public Frame[] m_Frames;
 	public int m_nZOrder = 10;
 	public float DesiredRatio = 2.0f / 3.0f;
+	public enum MainFrameSons { Btn2 = 2, Btn3 = 3, Btn4 = 4 }
 	
 	protected virtual void Awake()
 	{

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public static class TweenPercent
+{
+	public enum eTween {Scale}
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public static class TweenVite
+{
+	public enum eTween {Scale}
+}

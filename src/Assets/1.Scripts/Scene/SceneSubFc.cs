@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public interface SceneSubFc
+{
+	AchievementFactory AF { set; }
+	FacebookBrag FB { set; }
+}
