@@ -52,6 +52,7 @@ public static class Player
 			Host.UrlRewrites[Defines.PathPhp] = m_Ranking.Start();
 			Host.Scenes["Main"] = SceneMainBuild.Build;
 			Host.Scenes["Menu"] = SceneMenuBuild.Build;
+			Host.Scenes["Game"] = SceneGameBuild.Build;
 		}
 		Host.LoadScene("Main");
 	}
@@ -125,7 +126,7 @@ public static class Player
 			Vector3 l_vPoint = l_Camera.WorldToScreenPoint(l_Renderer.transform.position);
 			Texture l_Texture = l_Renderer.material.mainTexture;
 			TextMesh l_Text = l_Renderer.GetComponent<TextMesh>();
-			m_Out.WriteLine("3d " + l_Renderer.name + " " + Math.Round(l_vPoint.x) + "," + Math.Round(UnityEngine.Screen.height - l_vPoint.y)
+			m_Out.WriteLine("3d " + (l_Renderer.transform.parent == null ? string.Empty : l_Renderer.transform.parent.name + "/") + l_Renderer.name + " " + Math.Round(l_vPoint.x) + "," + Math.Round(UnityEngine.Screen.height - l_vPoint.y)
 				+ " tex=" + (l_Texture == null ? "-" : l_Texture.name) + (l_Text == null ? string.Empty : " \"" + l_Text.text + "\""));
 		}
 	}
