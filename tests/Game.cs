@@ -1,25 +1,29 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using UnityEngine;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// The one started game that the tests share, with its prefs and files in a folder of its own.
+// The one started game that the tests share, with its prefs and files in a folder of its own; and the player
+// run as a program, for what needs a start of its own.
 public static class Game
 {
 	public static StringWriter m_Out = new StringWriter();
+	static string m_sDir = Path.Combine(Path.GetTempPath(), "fruits-tests-" + Guid.NewGuid().ToString("N"));
 	static bool m_bStarted;
 
 	static Game()
 	{
-		string l_sDir = Path.Combine(Path.GetTempPath(), "fruits-tests-" + Guid.NewGuid().ToString("N"));
-		Host.PersistentDataPath = l_sDir;
-		Host.PrefsPath = Path.Combine(l_sDir, "prefs.txt");
+		Host.PersistentDataPath = m_sDir;
+		Host.PrefsPath = Path.Combine(m_sDir, "prefs.txt");
 		Player.m_Out = m_Out;
 	}
 
 	public static void Init() { }
+
+	public static string Dir { get { return m_sDir; } }
 
 	public static void Start()
 	{
@@ -30,6 +34,17 @@ public static class Game
 		Host.Run(3);
 	}
 
+	// back to the menu the way the game goes there
+	public static void ToMenu()
+	{
+		Start();
+		if(Application.loadedLevelName == "Menu" && Find<MenuMain>().enabled)
+			return;
+		Time.timeScale = 1;
+		Find<Main>().SceneLoad("Menu");
+		Host.Run(2.5f);
+	}
+
 	// what was printed since the last call
 	public static string Output()
 	{
@@ -38,9 +53,50 @@ public static class Game
 		return l_s;
 	}
 
-	public static void Do(params string[] p_sCommands)
+	public static T Find<T>() where T : Component
 	{
-		foreach(string l_sCommand in p_sCommands)
-			Player.Command(l_sCommand);
+		foreach(T l_T in Host.SceneComponents<T>())
+			return l_T;
+		return null;
+	}
+
+	public static GuiDraw Draw(string p_sText)
+	{
+		return Host.Draws.Find(d => d.Text == p_sText);
+	}
+
+	// a tap on the GUI button that shows that text
+	public static void TapButton(string p_sText)
+	{
+		GuiDraw l_Draw = Host.Draws.Find(d => d.Kind == "Button" && d.Text == p_sText);
+		Assert.True(l_Draw != null, "no button " + p_sText);
+		Host.Tap(l_Draw.Rect.x + l_Draw.Rect.width / 2, l_Draw.Rect.y + l_Draw.Rect.height / 2);
+	}
+
+	// a tap on a 3d object, where the camera shows it
+	public static void Tap(Component p_Object)
+	{
+		Vector3 l_vPoint = Camera.main.WorldToScreenPoint(p_Object.transform.position);
+		Host.Tap(l_vPoint.x, UnityEngine.Screen.height - l_vPoint.y);
+	}
+
+	// the player as a program: its options, the commands typed to it, what it printed
+	public static string Run(string p_sArgs, params string[] p_sCommands)
+	{
+		if(!p_sArgs.Contains("--prefs"))
+			p_sArgs += " --prefs " + Path.Combine(m_sDir, Guid.NewGuid().ToString("N") + ".txt");
+		ProcessStartInfo l_Info = new ProcessStartInfo("dotnet", "\"" + typeof(Player).Assembly.Location + "\" " + p_sArgs);
+		l_Info.RedirectStandardInput = true;
+		l_Info.RedirectStandardOutput = true;
+		l_Info.UseShellExecute = false;
+		using(Process l_Process = Process.Start(l_Info))
+		{
+			foreach(string l_sCommand in p_sCommands)
+				l_Process.StandardInput.WriteLine(l_sCommand);
+			l_Process.StandardInput.Close();
+			string l_sOut = l_Process.StandardOutput.ReadToEnd();
+			l_Process.WaitForExit();
+			return l_sOut;
+		}
 	}
 }

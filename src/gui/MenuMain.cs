@@ -51,6 +51,7 @@ public class MenuMain : Frame2dManager, SceneSub, SceneSubFc
 		LevelController.startLevel = l_Levels.Selected;
 		l_Levels.ChangedSelection += Levels_ChangedSelection;
 		
+		Draw = true;
 		if (Loaded != null) Loaded(this);
 	}
 	

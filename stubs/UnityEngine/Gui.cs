@@ -106,7 +106,7 @@ namespace UnityEngine
 			Rect c = Clip;
 			if (p_Abs.xMax <= c.x || p_Abs.x >= c.xMax || p_Abs.yMax <= c.y || p_Abs.y >= c.yMax) return;
 			Texture2D bg = p_Style == null || p_Style.normal == null ? null : p_Style.normal.background;
-			Host.Draws.Add(new GuiDraw { Kind = p_sKind, Rect = p_Abs, Text = p_sText, Background = bg == null ? null : bg.name });
+			Host.Draws.Add(new GuiDraw { Kind = p_sKind, Rect = p_Abs, Text = p_sText, Background = bg == null ? null : bg.name, Font = p_Style == null || p_Style.font == null ? null : p_Style.font.name });
 		}
 
 		public static void Label(Rect position, string text) { Label(position, text, skin.label); }
