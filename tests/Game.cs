@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -45,6 +46,63 @@ public static class Game
 		Host.Run(2.5f);
 	}
 
+	// a game of that mode from the menu, up to its goal show (Normal) or its start
+	public static LevelController Play(LevelController.eMode p_Mode, int p_nLevel)
+	{
+		ToMenu();
+		PlayerPrefs.SetInt("LevelReached", Mathf.Max(p_nLevel, PlayerPrefs.GetInt("LevelReached")));
+		LevelController.startLevel = p_nLevel;
+		Find<Main>().SceneLoad("Menu");
+		Host.Run(2.5f);
+		TapButton(p_Mode.ToString());
+		for(int i = 0; i < 200 && Application.loadedLevelName != "Game"; i++)
+			Host.Step();
+		Host.Step();
+		Output();
+		return Find<LevelController>();
+	}
+
+	// past the goal show, playing
+	public static LevelController PlayNow(LevelController.eMode p_Mode, int p_nLevel)
+	{
+		LevelController l_Game = Play(p_Mode, p_nLevel);
+		Host.Run(3.1f);
+		return l_Game;
+	}
+
+	// a fruit from the level's spawner, as LevelController makes them
+	public static Fruit Spawn(Fruit.eType p_Type)
+	{
+		typeof(LevelController).GetMethod("NewFruit", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Find<LevelController>(), new object[] { p_Type });
+		Fruit l_Newest = null;
+		foreach(Fruit l_Fruit in Host.SceneComponents<Fruit>())
+			l_Newest = l_Fruit;
+		return l_Newest;
+	}
+
+	public static int Lives()
+	{
+		int l_nLives = 0;
+		foreach(GameObject l_Life in Find<ScoreManager>().m_Vite)
+			if(l_Life.renderer.material.mainTexture.name == "Standard_Ico_Life")
+				l_nLives++;
+		return l_nLives;
+	}
+
+	public static int Count(string p_sName)
+	{
+		int l_n = 0;
+		foreach(Renderer l_Renderer in Host.SceneComponents<Renderer>())
+			if(l_Renderer.name == p_sName)
+				l_n++;
+		return l_n;
+	}
+
+	public static T Field<T>(object p_Object, string p_sField)
+	{
+		return (T)p_Object.GetType().GetField(p_sField, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(p_Object);
+	}
+
 	// what was printed since the last call
 	public static string Output()
 	{
@@ -53,10 +111,22 @@ public static class Game
 		return l_s;
 	}
 
+	public static void Do(params string[] p_sCommands)
+	{
+		foreach(string l_sCommand in p_sCommands)
+			Player.Command(l_sCommand);
+	}
+
 	public static T Find<T>() where T : Component
 	{
+		return Find<T>(t => true);
+	}
+
+	public static T Find<T>(System.Predicate<T> p_Match) where T : Component
+	{
 		foreach(T l_T in Host.SceneComponents<T>())
-			return l_T;
+			if(p_Match(l_T))
+				return l_T;
 		return null;
 	}
 

@@ -7,7 +7,7 @@ public partial class InputWrapper
 		bool l_bPressed;
 		if (Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer)
 		{
-			l_bPressed = Input.touchCount > p_nInput;
+			l_bPressed = Input.touchCount > p_nInput && Input.GetTouch(p_nInput).phase != TouchPhase.Ended && Input.GetTouch(p_nInput).phase != TouchPhase.Canceled;
 			if (l_bPressed)
 				p_vPosition = Input.GetTouch(p_nInput).position;
 		}

@@ -236,10 +236,10 @@ public partial class LevelBuilder:MonoBehaviour{
 			
 			l_RequestedPosition.x += m_vGridStep.x;
 			if(l_RequestedPosition.x > m_vGrid.x){				
-				l_RequestedPosition.x = -2*m_vGrid.x;
+				l_RequestedPosition.x = -m_vGrid.x;
 				l_RequestedPosition.y += m_vGridStep.y;
 				if(l_RequestedPosition.y > m_vGrid.y){					
-					l_RequestedPosition.y = -2*m_vGrid.y;
+					l_RequestedPosition.y = -m_vGrid.y;
 				}				
 			}			
 		}		
