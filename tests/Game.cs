@@ -98,6 +98,25 @@ public static class Game
 		return l_n;
 	}
 
+	public static Bonus SpawnBonus(Bonus.eType p_Type)
+	{
+		typeof(LevelController).GetMethod("NewBonus", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Find<LevelController>(), new object[] { p_Type });
+		Bonus l_Newest = null;
+		foreach(Bonus l_Bonus in Host.SceneComponents<Bonus>())
+			l_Newest = l_Bonus;
+		return l_Newest;
+	}
+
+	// a fruit kind that the level in play holds right, or wrong
+	public static Fruit.eType Kind(bool p_bOk)
+	{
+		LevelData l_Data = Field<LevelData>(Find<LevelController>(), "m_LevelData");
+		for(int i = 0; i < 9; i++)
+			if(l_Data.Probability[i] > 0 && l_Data.Ok[i] == p_bOk && i != (int)Fruit.eType.MelaNera)
+				return (Fruit.eType)i;
+		return Fruit.eType.Any;
+	}
+
 	public static T Field<T>(object p_Object, string p_sField)
 	{
 		return (T)p_Object.GetType().GetField(p_sField, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(p_Object);
