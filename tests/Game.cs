@@ -17,6 +17,7 @@ public static class Game
 
 	static Game()
 	{
+		Directory.CreateDirectory(m_sDir);
 		Host.PersistentDataPath = m_sDir;
 		Host.PrefsPath = Path.Combine(m_sDir, "prefs.txt");
 		Player.m_Out = m_Out;
@@ -115,6 +116,18 @@ public static class Game
 			if(l_Data.Probability[i] > 0 && l_Data.Ok[i] == p_bOk && i != (int)Fruit.eType.MelaNera)
 				return (Fruit.eType)i;
 		return Fruit.eType.Any;
+	}
+
+	// the achievements as a save would hold them ("" for the defaults), set in a game, the current mission worked out
+	public static AchievementFactory Achievements(params string[] p_sValues)
+	{
+		if(Application.loadedLevelName != "Game")
+			PlayNow(LevelController.eMode.Normal, 0);
+		AchievementFactory l_Factory = Find<AchievementFactory>();
+		for(int i = 0; i < l_Factory.m_Items.Count; i++)
+			l_Factory.m_Items[i].Init(i < p_sValues.Length ? p_sValues[i] : string.Empty);
+		l_Factory.LevelStart(0);
+		return l_Factory;
 	}
 
 	public static T Field<T>(object p_Object, string p_sField)

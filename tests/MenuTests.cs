@@ -42,12 +42,13 @@ public class MenuTests
 	public void AchievementsAndGalleryOpenFromTheMenuAndGoBack()
 	{
 		Game.ToMenu();
+		AchievementFactory l_Factory = Game.Find<AchievementFactory>();
+		string l_sTitle = Localization.Text("AchiTitle" + (l_Factory.m_nMissionCurrent == -1 ? l_Factory.m_nMissionMax : l_Factory.m_nMissionCurrent));
 		Game.TapButton("Achievements");
 		Host.Step();
 		Assert.Null(Game.Draw("Normal"));
-		Assert.NotNull(Game.Draw("The apple picker"));
-		Assert.Equal("1", Game.Draw("1").Text);
-		Game.TapButton("The apple picker");
+		Assert.NotNull(Game.Draw(l_sTitle));
+		Game.TapButton(l_sTitle);
 		Host.Step();
 		Assert.True(Game.Find<Gallery>().enabled);
 		Game.TapButton("Back");

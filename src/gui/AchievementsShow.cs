@@ -91,10 +91,10 @@ public class AchievementsShow : Frame2dManager
 	
 	private void Fb_OnClick(object sender){
 		Sounds.Play(Sounds.eGameFx.TapX);
-		Draw = false;
 		m_Facebook.FacebookDone += Fb_Sent;
 		m_Facebook.Draw = true;
 		m_Facebook.MessageMission(m_nCurrentPage);
+		Draw = false;
 	}
 	
 	private void Fb_Sent(object sender){

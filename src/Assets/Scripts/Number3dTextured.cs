@@ -22,6 +22,11 @@ public class Number3dTextured : MonoBehaviour {
 		}
 	}
 	
+	void Start()
+	{
+		m_nTimeToChange = m_TransitionTime;
+	}
+	
 	void FixedUpdate()
 	{
 		
@@ -41,7 +46,7 @@ public class Number3dTextured : MonoBehaviour {
 			if(m_TransitionTime<=0)
 			{
 				m_TransitionTime = m_nTimeToChange;
-				m_nValueTemp += Mathf.Clamp(m_nIncrement,1,Mathf.Abs(m_nValue-m_nValueTemp));
+				m_nValueTemp += (m_nValue > m_nValueTemp ? 1 : -1) * Mathf.Clamp(Mathf.Abs(m_nIncrement),1,Mathf.Abs(m_nValue-m_nValueTemp));
 				this.ShowValue(m_nValueTemp);
 			}
 		}
