@@ -50,9 +50,11 @@ public static class Player
 			Host.SoundStarted += Handle_Sound;
 			m_Ranking = new RankingServer();
 			Host.UrlRewrites[Defines.PathPhp] = m_Ranking.Start();
+			m_Out.WriteLine("ranking server " + m_Ranking.BaseUrl);
 			Host.Scenes["Main"] = SceneMainBuild.Build;
 			Host.Scenes["Menu"] = SceneMenuBuild.Build;
 			Host.Scenes["Game"] = SceneGameBuild.Build;
+			Host.Scenes["Classifica"] = SceneClassificaBuild.Build;
 		}
 		Host.LoadScene("Main");
 	}

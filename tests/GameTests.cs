@@ -81,6 +81,7 @@ public class GameTests
 	public void GoalReachedShowsTheLevelEndAndNextPlaysTheFollowingLevel()
 	{
 		LevelController l_Game = Game.PlayNow(LevelController.eMode.Normal, 0);
+		PlayerPrefs.SetInt("LevelReached", 0);
 		for(int i = 0; i < 10; i++)
 			Game.Tap(Game.Spawn(Fruit.eType.Mela));
 		string l_sOut = Game.Output();

@@ -199,10 +199,15 @@ namespace UnityEngine
 			return null;
 		}
 
-		static Rect Next(float? p_nW, float? p_nH, GUIStyle p_Style)
+		static Group Root()
 		{
 			if (s_Groups.Count == 0) s_Groups.Push(new Group { Rect = new Rect(0, 0, Screen.width, Screen.height) });
-			Group g = s_Groups.Peek();
+			return s_Groups.Peek();
+		}
+
+		static Rect Next(float? p_nW, float? p_nH, GUIStyle p_Style)
+		{
+			Group g = Root();
 			float h = p_nH ?? (p_Style != null && p_Style.fixedHeight > 0 ? p_Style.fixedHeight : DefaultHeight);
 			Rect r;
 			if (g.Horizontal)
@@ -223,15 +228,11 @@ namespace UnityEngine
 		static void Begin(bool p_bHorizontal, GUILayoutOption[] p_Options)
 		{
 			float? w = Option(p_Options, true), h = Option(p_Options, false);
-			Group parent = s_Groups.Count == 0 ? null : s_Groups.Peek();
-			float x = 0, y = 0, width = w ?? Screen.width;
-			if (parent != null)
-			{
-				x = parent.Rect.x + (parent.Horizontal ? parent.Cursor : 0);
-				y = parent.Rect.y + (parent.Horizontal ? 0 : parent.Cursor);
-				width = w ?? (parent.Horizontal ? DefaultWidth : parent.Rect.width);
-				if (!h.HasValue && parent.Horizontal) h = parent.Height;
-			}
+			Group parent = Root();
+			float x = parent.Rect.x + (parent.Horizontal ? parent.Cursor : 0);
+			float y = parent.Rect.y + (parent.Horizontal ? 0 : parent.Cursor);
+			float width = w ?? (parent.Horizontal ? DefaultWidth : parent.Rect.width);
+			if (!h.HasValue && parent.Horizontal) h = parent.Height;
 			s_Groups.Push(new Group { Rect = new Rect(x, y, width, h ?? 0), Horizontal = p_bHorizontal, Width = w, Height = h });
 		}
 

@@ -77,7 +77,7 @@ public static class Defines {
 			}
             else if (Application.platform == RuntimePlatform.Android)
             {
-                return Application.persistentDataPath;
+                return Application.persistentDataPath + "/";
             }
 			else
 			{
