@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using System.Net;
-using System.Net.Sockets;
 using System.Reflection;
-using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
 
@@ -12,24 +10,9 @@ public class AnalyticsTests
 	public void LogSendsItsHitOnlyWhenActive()
 	{
 		Game.Init();
-		TcpListener l_Port = new TcpListener(IPAddress.Loopback, 0);
-		l_Port.Start();
-		string l_sUrl = "http://127.0.0.1:" + ((IPEndPoint)l_Port.LocalEndpoint).Port + "/";
-		l_Port.Stop();
-		HttpListener l_Listener = new HttpListener();
-		l_Listener.Prefixes.Add(l_sUrl);
-		l_Listener.Start();
 		List<string> l_sHits = new List<string>();
-		Task.Run(() =>
-		{
-			while(l_Listener.IsListening)
-			{
-				HttpListenerContext l_Context;
-				try { l_Context = l_Listener.GetContext(); } catch { return; }
-				lock(l_sHits) l_sHits.Add(l_Context.Request.RawUrl);
-				l_Context.Response.Close();
-			}
-		});
+		string l_sUrl;
+		HttpListener l_Listener = Game.Listen((c, b) => { lock(l_sHits) l_sHits.Add(c.Request.RawUrl); return string.Empty; }, out l_sUrl);
 		Host.UrlRewrites["http://www.google-analytics.com/"] = l_sUrl;
 		GoogleAnalyticsHelper l_Previous = GoogleAnalyticsHelper.Instance;
 

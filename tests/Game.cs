@@ -1,6 +1,9 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading.Tasks;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -180,6 +183,30 @@ public static class Game
 	{
 		Vector3 l_vPoint = Camera.main.WorldToScreenPoint(p_Object.transform.position);
 		Host.Tap(l_vPoint.x, UnityEngine.Screen.height - l_vPoint.y);
+	}
+
+	// a loopback HTTP server of the test's own: each request answered with what p_Answer makes of it and of its body
+	public static HttpListener Listen(Func<HttpListenerContext, string, string> p_Answer, out string p_sUrl)
+	{
+		TcpListener l_Port = new TcpListener(IPAddress.Loopback, 0);
+		l_Port.Start();
+		p_sUrl = "http://127.0.0.1:" + ((IPEndPoint)l_Port.LocalEndpoint).Port + "/";
+		l_Port.Stop();
+		HttpListener l_Listener = new HttpListener();
+		l_Listener.Prefixes.Add(p_sUrl);
+		l_Listener.Start();
+		Task.Run(() =>
+		{
+			while(l_Listener.IsListening)
+			{
+				HttpListenerContext l_Context;
+				try { l_Context = l_Listener.GetContext(); } catch { return; }
+				byte[] l_Body = System.Text.Encoding.UTF8.GetBytes(p_Answer(l_Context, new StreamReader(l_Context.Request.InputStream).ReadToEnd()));
+				l_Context.Response.OutputStream.Write(l_Body, 0, l_Body.Length);
+				l_Context.Response.Close();
+			}
+		});
+		return l_Listener;
 	}
 
 	// the player as a program: its options, the commands typed to it, what it printed

@@ -2,8 +2,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Net;
 using System.Net.Http;
-using System.Net.Sockets;
-using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
 
@@ -130,29 +128,10 @@ public class RankingTests
 	public void LastWeeksWinnersPopUpAndTheCountdownsEndReloadsTheRanking()
 	{
 		Seed();
-		TcpListener l_Port = new TcpListener(IPAddress.Loopback, 0);
-		l_Port.Start();
-		string l_sUrl = "http://127.0.0.1:" + ((IPEndPoint)l_Port.LocalEndpoint).Port + "/";
-		l_Port.Stop();
-		HttpListener l_Listener = new HttpListener();
-		l_Listener.Prefixes.Add(l_sUrl);
-		l_Listener.Start();
 		int l_nTimes = 0;
-		Task.Run(() =>
-		{
-			while(l_Listener.IsListening)
-			{
-				HttpListenerContext l_Context;
-				try { l_Context = l_Listener.GetContext(); } catch { return; }
-				string l_sBody = new StreamReader(l_Context.Request.InputStream).ReadToEnd();
-				string l_sAnswer = "fb_1;Anna;A;a.gif;300#fb_2;Bob;B;b.gif;200#fb_3;Cy;C;c.gif;100#fb_4242;Me;M;m.gif;50";
-				if(l_sBody.Contains("Action=Time"))
-					l_sAnswer = ++l_nTimes == 1 ? "1;300;200;100#250;150;90;fb_1;fb_2;fb_3;4;40" : "100;300;200;100";
-				byte[] l_Bytes = System.Text.Encoding.UTF8.GetBytes(l_sAnswer);
-				l_Context.Response.OutputStream.Write(l_Bytes, 0, l_Bytes.Length);
-				l_Context.Response.Close();
-			}
-		});
+		string l_sUrl;
+		HttpListener l_Listener = Game.Listen((c, b) => !b.Contains("Action=Time") ? "fb_1;Anna;A;a.gif;300#fb_2;Bob;B;b.gif;200#fb_3;Cy;C;c.gif;100#fb_4242;Me;M;m.gif;50"
+			: ++l_nTimes == 1 ? "1;300;200;100#250;150;90;fb_1;fb_2;fb_3;4;40" : "100;300;200;100", out l_sUrl);
 		string l_sServer = Host.UrlRewrites[Defines.PathPhp];
 		Host.UrlRewrites[Defines.PathPhp] = l_sUrl;
 		PopupClassifica l_Popup = Visit().transform.parent.GetComponentsInChildren<PopupClassifica>()[0];

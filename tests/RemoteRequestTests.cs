@@ -1,7 +1,4 @@
-using System.IO;
 using System.Net;
-using System.Net.Sockets;
-using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
 
@@ -11,28 +8,13 @@ public class RemoteRequestTests
 	public void RemoteRequestCallsOkOrFail()
 	{
 		Game.Init();
-		TcpListener l_Port = new TcpListener(IPAddress.Loopback, 0);
-		l_Port.Start();
-		string l_sUrl = "http://127.0.0.1:" + ((IPEndPoint)l_Port.LocalEndpoint).Port + "/";
-		l_Port.Stop();
-		HttpListener l_Listener = new HttpListener();
-		l_Listener.Prefixes.Add(l_sUrl);
-		l_Listener.Start();
-		string l_sPosted = null;
-		Task.Run(() =>
+		string l_sPosted = null, l_sUrl;
+		HttpListener l_Listener = Game.Listen((c, b) =>
 		{
-			while(l_Listener.IsListening)
-			{
-				HttpListenerContext l_Context;
-				try { l_Context = l_Listener.GetContext(); } catch { return; }
-				l_sPosted = new StreamReader(l_Context.Request.InputStream).ReadToEnd();
-				string l_sPath = l_Context.Request.Url.AbsolutePath;
-				l_Context.Response.StatusCode = l_sPath == "/err" ? 500 : 200;
-				byte[] l_Body = System.Text.Encoding.UTF8.GetBytes(l_sPath == "/db" ? "x" + Defines.DbErrorMessage : "hello");
-				l_Context.Response.OutputStream.Write(l_Body, 0, l_Body.Length);
-				l_Context.Response.Close();
-			}
-		});
+			l_sPosted = b;
+			c.Response.StatusCode = c.Request.Url.AbsolutePath == "/err" ? 500 : 200;
+			return c.Request.Url.AbsolutePath == "/db" ? "x" + Defines.DbErrorMessage : "hello";
+		}, out l_sUrl);
 
 		MonoBehaviour l_Runner = new GameObject("Runner").AddComponent<MonoBehaviour>();
 		string l_sOk = null, l_sFail = null;
