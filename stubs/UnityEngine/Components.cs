@@ -26,10 +26,8 @@ namespace UnityEngine
 		public override int height { get { return m_nHeight; } }
 
 		void Resize(int w, int h) { m_nWidth = w; m_nHeight = h; m_Pixels = new Color[w * h]; }
-		public Color GetPixel(int x, int y) { return m_Pixels[y * m_nWidth + x]; }
 		public void SetPixel(int x, int y, Color color) { if (x >= 0 && y >= 0 && x < m_nWidth && y < m_nHeight) m_Pixels[y * m_nWidth + x] = color; }
 		public Color[] GetPixels() { return (Color[])m_Pixels.Clone(); }
-		public void SetPixels(Color[] colors) { m_Pixels = (Color[])colors.Clone(); }
 		public void Apply() { }
 
 		public bool LoadImage(byte[] data)
@@ -87,8 +85,6 @@ namespace UnityEngine
 		Material m_Material = new Material();
 		public bool enabled { get { return m_bEnabled; } set { m_bEnabled = value; } }
 		public Material material { get { return m_Material; } set { m_Material = value; } }
-		public Material sharedMaterial { get { return m_Material; } set { m_Material = value; } }
-		public bool isVisible { get { return m_bEnabled && gameObject.active; } }
 		internal override void CopyTo(Component p_Clone, Dictionary<Object, Object> p_Map)
 		{
 			((Renderer)p_Clone).m_bEnabled = m_bEnabled;
@@ -137,9 +133,7 @@ namespace UnityEngine
 			s.enabled = true;
 			return true;
 		}
-		public bool Play() { return true; }
 		public void Stop() { foreach (AnimationState o in m_States.Values) o.enabled = false; }
-		public bool IsPlaying(string name) { AnimationState s = this[name]; return s != null && s.enabled; }
 		internal override void CopyTo(Component p_Clone, Dictionary<Object, Object> p_Map)
 		{
 			foreach (AnimationState s in m_States.Values)
@@ -206,7 +200,6 @@ namespace UnityEngine
 		public int pixelHeight { get { return Screen.height; } }
 		public float aspect { get { return m_nAspect > 0 ? m_nAspect : (float)pixelWidth / pixelHeight; } set { m_nAspect = value; } }
 		public float GetScreenWidth() { return Screen.width; }
-		public float GetScreenHeight() { return Screen.height; }
 
 		// screen points in pixels from the bottom-left corner, as Unity's
 		public Ray ScreenPointToRay(Vector3 position)

@@ -33,12 +33,6 @@ namespace UnityEngine
 			if (p_bDown) s_vHostGui = new Vector2(x, y);
 		}
 
-		internal static void Reset()
-		{
-			s_bHostDown = s_bDown = s_bHasTouch = s_bEndedThisFrame = false;
-			s_Keys.Clear();
-		}
-
 		static Vector2 Screen(Vector2 p_Gui) { return new Vector2(p_Gui.x, UnityEngine.Screen.height - p_Gui.y); }
 
 		internal static void NewFrame()
@@ -79,8 +73,6 @@ namespace UnityEngine
 		public static Touch GetTouch(int index) { return s_Touch; }
 		public static Vector3 mousePosition { get { return s_Touch.position; } }
 		public static bool GetMouseButton(int button) { return button == 0 && s_bDown; }
-		public static bool GetMouseButtonDown(int button) { return button == 0 && s_bHasTouch && s_Touch.phase == TouchPhase.Began; }
-		public static bool GetMouseButtonUp(int button) { return button == 0 && s_bEndedThisFrame; }
 		public static bool GetKeyDown(KeyCode key) { return s_Keys.Contains(key); }
 	}
 }

@@ -29,7 +29,6 @@ namespace UnityEngine
 		public static Object Instantiate(Object original) { return Host.Instantiate(original, null, null); }
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Host.Instantiate(original, position, rotation); }
 		public static void Destroy(Object obj) { Host.Destroy(obj); }
-		public static void DestroyImmediate(Object obj) { Host.DestroyNow(obj); }
 		public static Object[] FindObjectsOfType(Type type) { return Host.FindObjectsOfType(type); }
 		public static void DontDestroyOnLoad(Object target)
 		{
@@ -161,8 +160,6 @@ namespace UnityEngine
 			Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
 			return null;
 		}
-		public void StopAllCoroutines() { Host.StopCoroutines(this); }
-		public static void print(object message) { Debug.Log(message); }
 	}
 
 	public sealed class Transform : Component, IEnumerable
@@ -205,7 +202,6 @@ namespace UnityEngine
 			set { localRotation = m_Parent == null ? value : Conjugate(m_Parent.rotation) * value; }
 		}
 		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
-		public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
 		public Vector3 position
 		{
 			get { return m_Parent == null ? localPosition : m_Parent.TransformPoint(localPosition); }

@@ -40,7 +40,6 @@ namespace UnityEngine
 		public static float deltaTime { get { return Host.s_nDeltaTime; } }
 		public static float fixedDeltaTime { get { return Host.FrameTime; } }
 		public static float timeScale { get { return Host.s_nTimeScale; } set { Host.s_nTimeScale = value; } }
-		public static int frameCount { get { return Host.FrameCount; } }
 	}
 
 	public struct Resolution
@@ -106,7 +105,6 @@ namespace UnityEngine
 
 		public static bool HasKey(string key) { return Values.ContainsKey(key); }
 		public static void DeleteKey(string key) { if (Values.Remove(key)) Save(); }
-		public static void DeleteAll() { Values.Clear(); Save(); }
 		public static int GetInt(string key) { return GetInt(key, 0); }
 		public static int GetInt(string key, int defaultValue)
 		{
@@ -127,7 +125,6 @@ namespace UnityEngine
 	{
 		static System.Random s_Random = new System.Random();
 		public static int seed { set { s_Random = new System.Random(value); } }
-		public static float value { get { return (float)s_Random.NextDouble(); } }
 		public static int Range(int min, int max) { return max <= min ? min : s_Random.Next(min, max); }
 		public static float Range(float min, float max) { return min + (max - min) * (float)s_Random.NextDouble(); }
 	}
