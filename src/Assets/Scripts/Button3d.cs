@@ -8,7 +8,7 @@ public class Button3d : MonoBehaviour, InputWrapperListener
 	
 	public void IwInputDown(InputWrapperEventArgs args)
 	{
-		if(OnClick != null) OnClick(this);
+		if(OnClick != null && renderer.enabled) OnClick(this);
 	}
 	
 	public void IwInputMove(InputWrapperEventArgs args)
