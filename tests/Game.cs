@@ -74,15 +74,19 @@ public static class Game
 		return l_Game;
 	}
 
-	// a fruit from the level's spawner, as LevelController makes them
-	public static Fruit Spawn(Fruit.eType p_Type)
+	// a fruit or bonus from the level's spawner, as LevelController makes them
+	static T Newest<T>(string p_sMethod, object p_Type) where T : TableObject
 	{
-		typeof(LevelController).GetMethod("NewFruit", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Find<LevelController>(), new object[] { p_Type });
-		Fruit l_Newest = null;
-		foreach(Fruit l_Fruit in Host.SceneComponents<Fruit>())
-			l_Newest = l_Fruit;
+		typeof(LevelController).GetMethod(p_sMethod, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Find<LevelController>(), new object[] { p_Type });
+		T l_Newest = null;
+		foreach(T l_Object in Host.SceneComponents<T>())
+			l_Newest = l_Object;
 		return l_Newest;
 	}
+
+	public static Fruit Spawn(Fruit.eType p_Type) { return Newest<Fruit>("NewFruit", p_Type); }
+
+	public static Bonus SpawnBonus(Bonus.eType p_Type) { return Newest<Bonus>("NewBonus", p_Type); }
 
 	public static int Lives()
 	{
@@ -100,15 +104,6 @@ public static class Game
 			if(l_Renderer.name == p_sName)
 				l_n++;
 		return l_n;
-	}
-
-	public static Bonus SpawnBonus(Bonus.eType p_Type)
-	{
-		typeof(LevelController).GetMethod("NewBonus", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Find<LevelController>(), new object[] { p_Type });
-		Bonus l_Newest = null;
-		foreach(Bonus l_Bonus in Host.SceneComponents<Bonus>())
-			l_Newest = l_Bonus;
-		return l_Newest;
 	}
 
 	// a fruit kind that the level in play holds right, or wrong

@@ -100,11 +100,5 @@ namespace UnityEngine
 			Copy(v, c, p_Map);
 			return c;
 		}
-
-		internal static Object CloneAsset(Object p_Original)
-		{
-			if (p_Original is Material) return new Material((Material)p_Original);
-			return p_Original;
-		}
 	}
 }
