@@ -32,6 +32,7 @@ public class AnalyticsTests
 		Assert.Contains("&utmp=Menu&utmac=UA-1-1&", l_sHit);
 		Assert.Contains("&utme=5(Mode*Blitz*Level)(3)&utmt=event", l_sHit);
 		Assert.Contains("utmcc=__utma%3D" + PlayerPrefs.GetString("utCookie") + ".", l_sHit);
+		Assert.Matches("__utmz%3D" + PlayerPrefs.GetString("utCookie") + @"\.\d+\.2\.2\.2\.utmcsr", l_sHit);
 		Host.UrlRewrites.Remove("http://www.google-analytics.com/");
 		l_Listener.Stop();
 		typeof(GoogleAnalyticsHelper).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, l_Previous);

@@ -186,7 +186,9 @@ public class FrameTests
 
 		foreach(ProgressBar l_Bar in l_Bars)
 			l_Bar.Value = 5;
+		l_Bars[0].SetColor(Color.red);
 		Host.Step();
+		Assert.Equal(Color.red, l_Bars[0].m_Style.normal.background.GetPixels()[0]);
 		Assert.Equal("10,530,50,50", Drawn("H").Rect.ToString());
 		Assert.Equal("120,530,100,25", Drawn("D").Rect.ToString());
 		Assert.Equal("230,555,100,25", Drawn("U").Rect.ToString());

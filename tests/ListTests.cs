@@ -40,14 +40,19 @@ public class ListTests
 	public void Frame2dListStaysIdleOrScrolls()
 	{
 		Table.Quiet();
-		foreach(int l_nItems in new[] { 3, 6 })
+		foreach(int l_nItems in new[] { 3, 6, 4 })
 		{
+			// four cells in percent coordinates, a tenth of the screen apart: three fit, so they scroll
+			bool l_bPercent = l_nItems == 4;
+			float l_nStep = l_bPercent ? 144 : 106;
+			int l_nFit = l_bPercent ? 3 : 4;
 			TweenListFrame2d l_List = new GameObject("List").AddComponent<TweenListFrame2d>();
-			l_List.m_nEmptySpace = 10;
+			l_List.m_nEmptySpace = l_bPercent ? .1f : 10;
 			l_List.m_Items = new TweenUser[l_nItems];
 			for(int i = 0; i < l_nItems; i++)
 			{
 				FrameTxtImg l_Frame = new GameObject("Cell").AddComponent<FrameTxtImg>();
+				l_Frame.m_bUsePercentCoordinates = l_bPercent;
 				l_Frame.m_PercentCoordinates = new Rect(0, .8f, .2f, .1f);
 				l_List.m_Items[i] = l_Frame.gameObject.AddComponent<TweenUser>();
 			}
@@ -56,7 +61,7 @@ public class ListTests
 			Host.Run(.6f);
 			// four cells fit on the screen: three stay put, six scroll by a quarter of their way
 			for(int i = 0; i < l_nItems; i++)
-				Assert.Equal(106 * i - (l_nItems > 3 ? 53 : 0), l_List.m_Items[i].GetComponent<Frame>().m_Coordinates.x, 1);
+				Assert.Equal(l_nStep * i - (l_nItems > l_nFit ? l_nStep * (l_nItems - l_nFit) / 4 : 0), l_List.m_Items[i].GetComponent<Frame>().m_Coordinates.x, 1);
 			Assert.Equal(.75f, l_List.Position, 3);
 			Destroy(l_List);
 		}
@@ -114,6 +119,8 @@ public class ListTests
 		Assert.Equal("8", l_Constant.m_Items[5].renderer.material.mainTexture.name);
 		Assert.Equal(0, l_Constant.m_Items[5].transform.position.x, 1);
 		Assert.True(l_Constant.m_Cornice.renderer.enabled);
+		l_Constant.SelezioneCorrente = 10;
+		Assert.Equal(8, l_Constant.SelezioneCorrente);
 		Object.Destroy(l_Constant.m_Cornice);
 		Destroy(l_Constant);
 		Object.Destroy(l_Input.gameObject);

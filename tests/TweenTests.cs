@@ -15,7 +15,7 @@ public class TweenTests
 		TweenPosition l_Position = new TweenPosition();
 		l_Position.Init(new float[] { 1, 2, 3 }, TweenEase.eFunction.Linear, 0.5f, 0, Tween.eTransform.Absolute);
 		TweenRotation l_Rotation = new TweenRotation();
-		l_Rotation.InitTwofold(new float[] { 0, 60, 0 }, TweenEase.eFunction.Linear, TweenEase.eFunction.Linear, 0.3f, 0, Tween.eTransform.Relative);
+		l_Rotation.InitTwofold(new float[] { 0, 60, 0 }, TweenEase.eFunction.Linear, TweenEase.eFunction.Linear, 0.3f, 0.1f, Tween.eTransform.Relative);
 		TweenColor l_Color = new TweenColor();
 		l_Color.Init(new float[] { -1, -1, -1, 0 }, TweenEase.eFunction.Linear, 0.4f, 0, Tween.eTransform.Absolute);
 		l_Color.SetIgnoredData(new bool[] { true, true, true, false });
@@ -35,6 +35,9 @@ public class TweenTests
 		l_User.SequenceStart(0);
 		Host.Run(0.3f);
 		Assert.Equal(0.6f, l_Go.transform.position.x, 2);
+		Assert.Equal(40f, l_Go.transform.eulerAngles.y, 1);
+		// a twofold tween waits its delay again before it comes back
+		Host.Run(0.15f);
 		Assert.Equal(60f, l_Go.transform.eulerAngles.y, 1);
 		Host.Run(1);
 

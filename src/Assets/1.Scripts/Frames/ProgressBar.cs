@@ -59,6 +59,7 @@ public class ProgressBar : FrameTxtImg
 		texture = new Texture2D(1, 1);
 		texture.SetPixel(0, 0, color);
 		texture.Apply();
+		m_Style.normal.background = texture;
 		
 	}
 

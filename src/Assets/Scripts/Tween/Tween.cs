@@ -87,7 +87,9 @@ public abstract class Tween
 				return m_EaseThere.Percent(l_nTime, m_nDuration);
 			if(!m_bTwofold)
 				return 1;
-			l_nTime -= m_nDuration;
+			l_nTime -= m_nDuration + m_nDelay;
+			if(l_nTime < 0)
+				return 1;
 			if(l_nTime < m_nDuration)
 				return 1 - m_EaseBack.Percent(l_nTime, m_nDuration);
 			return 0;

@@ -104,7 +104,7 @@ public class TweenListFrame2d : TweenListPilot
 			while(availableSpace >= ElementSize)
 			{
 				nret ++;
-				availableSpace -= (ElementSize + m_nEmptySpace);
+				availableSpace -= (ElementSize + DistanceBetweenElements);
 			}
 			return nret;
 		}

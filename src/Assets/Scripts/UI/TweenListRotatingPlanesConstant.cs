@@ -178,7 +178,7 @@ public class TweenListRotatingPlanesConstant : TweenListPilot {
 	public int SelezioneCorrente{
 		get{ return m_nValoreSelezionato; }
 		set{
-			if(value < 0 || value > m_Disegni.Length)
+			if(value < 0 || value >= m_Disegni.Length)
 			{
 				return;
 			}

@@ -77,7 +77,7 @@ public sealed class GoogleAnalyticsHelper : MonoBehaviour
 		string l_sSeparator = "%7C";
 		string _utma = utCookie+"."+utSession+"."+utSession+"."+utSession+"."+utSession+".2" + WWW.EscapeURL(";") + WWW.EscapeURL("+");
 		string cookieUTMZstr = "utmcsr" + l_sEquals + "(direct)" +l_sSeparator + "utmccn" + l_sEquals + "(direct)"+l_sSeparator+"utmcmd" + l_sEquals + "(none)" + WWW.EscapeURL(";");
-		string _utmz = utCookie+"."+l_nToday+"2.2.2."+cookieUTMZstr;
+		string _utmz = utCookie+"."+l_nToday+".2.2.2."+cookieUTMZstr;
 
 		if(page.Length==0) page = Application.loadedLevelName;
 
