@@ -102,15 +102,20 @@ public class AchievementTests
 		Host.Step();
 		Assert.NotNull(Host.Draws.Find(d => d.Background == "ArtLocked"));
 		Assert.Equal("Banana split", Game.Draw("Banana split").Text);
+		Game.TapButton(">");
+		Host.Step();
+		Game.TapButton(">");
+		Host.Step();
+		Assert.Equal(new[] { "Button", "Label" }, new[] { Game.Draw("<").Kind, Game.Draw(">").Kind });
 		Host.Run(4.1f);
-		Assert.Equal("Label", Game.Draw("Banana split").Kind);
+		Assert.Equal("Label", Game.Draw("Master chef").Kind);
 		Host.Tap(240, 300);
 		Host.Step();
-		Assert.Equal("Button", Game.Draw("Banana split").Kind);
-		Game.TapButton("Banana split");
+		Assert.Equal("Button", Game.Draw("Master chef").Kind);
+		Game.TapButton("Master chef");
 		Host.Step();
 		Assert.False(Game.Find<Gallery>().enabled);
-		Assert.Equal("2", Game.Draw("2").Text);
+		Assert.Equal("4", Game.Draw("4").Text);
 		Game.TapButton("Back");
 	}
 

@@ -68,7 +68,7 @@ public class RankingTests
 	public void DragScrollsTheListAndItSlidesOnAfterTheFingerLifts()
 	{
 		RankingManager l_Ranking = Visit();
-		Game.Do("drag 240 500 240 300");
+		Game.Do("drag 240 600 240 400");
 		float l_nScroll = Game.Field<Vector2>(l_Ranking, "m_vScroll").y;
 		Assert.Equal(200, l_nScroll, 0);
 		Assert.DoesNotContain("Anna RankFirst", Rows());
@@ -79,6 +79,8 @@ public class RankingTests
 		l_nScroll = Game.Field<Vector2>(l_Ranking, "m_vScroll").y;
 		Host.Run(0.5f);
 		Assert.Equal(l_nScroll, Game.Field<Vector2>(l_Ranking, "m_vScroll").y);
+		Game.Do("drag 240 300 240 700");
+		Assert.Equal(l_Ranking.m_Coordinates.y, Game.Draw("Anna").Rect.y);
 	}
 
 	[Fact]

@@ -101,7 +101,7 @@ public class RankingManager : FrameTxtImg
       {
       #region BeganTouch
       case TouchPhase.Began:
-        m_bHasTouchedMe = m_Coordinates.Contains(touch.position);
+        m_bHasTouchedMe = m_Coordinates.Contains(new Vector2(touch.position.x, Screen.height - touch.position.y));
         m_bMoving = false;
         break;
       #endregion
