@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 using Xunit;
 
@@ -96,7 +97,10 @@ public class GameRulesTests
 		LevelBuilder l_Builder = l_Go.AddComponent<LevelBuilder>();
 		l_Builder.m_Bg = l_Go;
 		l_Go.AddComponent<MeshRenderer>();
+		CultureInfo l_Culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("it-IT");
 		Host.Step();
+		CultureInfo.CurrentCulture = l_Culture;
 		LevelData l_First = l_Builder.LevelBuild(0);
 		Assert.Equal(new float[] { 10, 0.8f, 2, 2.5f, 4 }, new float[] { l_First.Goal, l_First.SpawnTime, l_First.FruitsPerWave, l_First.TimeBetweenWaves, l_First.TimeToExplode });
 		Assert.Equal("MelaOK;PeraNO;", l_First.OkDescr);

@@ -59,7 +59,9 @@ public class Parts3dTests
 
 		// a fifth of the way every 0.06 s
 		l_Number.Value = 42;
-		Host.Run(0.14f);
+		Host.Run(0.06f);
+		Assert.Equal("08", l_Shown());
+		Host.Run(0.08f);
 		Assert.Equal("16", l_Shown());
 		Host.Run(0.3f);
 		Assert.Equal("42", l_Shown());

@@ -40,5 +40,7 @@ public class StartTests
 		Assert.Contains("font=FontLoRes", l_sSmall.Substring(l_sSmall.IndexOf("gui Label 32,48")));
 		string l_sDefault = Game.Run(string.Empty, "wait 3", "screen");
 		Assert.Contains("gui Button 96,158,288,58 \"Normal\" bg=BtnNormal font=FontDefault", l_sDefault);
+		string l_sTall = Game.Run("--screen 480x800", "wait 3", "screen");
+		Assert.Contains("gui Button 96,201,288,52 \"Normal\" bg=BtnNormal", l_sTall);
 	}
 }

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System;
 using UnityEngine;
 using System.Collections;
+using System.Globalization;
 public class LevelData	//It has to match what's declared in the filesLevelStudy.txt
 {
 	public int Goal;
@@ -46,10 +47,10 @@ public class LevelData	//It has to match what's declared in the filesLevelStudy.
 		this.Probability = new int[9];
 		this.Ok = new bool[9];
 		this.Goal = int.Parse(sLines[(int)eData.Goal]);
-		this.SpawnTime = float.Parse(sLines[(int)eData.SpawnTime]);
+		this.SpawnTime = float.Parse(sLines[(int)eData.SpawnTime], CultureInfo.InvariantCulture);
 		this.FruitsPerWave = int.Parse(sLines[(int)eData.FruitsPerWave]);
-		this.TimeBetweenWaves = float.Parse(sLines[(int)eData.TimeBetweenWaves]);
-		this.TimeToExplode = float.Parse(sLines[(int)eData.TimeToExplode]);
+		this.TimeBetweenWaves = float.Parse(sLines[(int)eData.TimeBetweenWaves], CultureInfo.InvariantCulture);
+		this.TimeToExplode = float.Parse(sLines[(int)eData.TimeToExplode], CultureInfo.InvariantCulture);
 	}
 	public void FromFileFruitStudy(string p_sInput)
 	{

@@ -54,7 +54,7 @@ public class Number3dTextured : MonoBehaviour {
 	
 	void ShowValue(int p_nValue)
 	{
-		string value = p_nValue.ToString();
+		string value = p_nValue.ToString().PadLeft(m_Digits.Length, '0');
 		for(int i=0;i< m_Digits.Length;i++)
 		{
 			if(value.Length<=i)

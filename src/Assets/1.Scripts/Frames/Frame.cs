@@ -54,6 +54,8 @@ public abstract class Frame : MonoBehaviour
 			
 			if(m_Screen.width == 0 || m_Screen.height == 0)
 				m_Coordinates = ScreenPercentToCoordinates(m_PercentCoordinates);
+			else
+				m_Coordinates = ScreenPercentToCoordinates(m_PercentCoordinates, m_Screen);
 		}
 	}
 	

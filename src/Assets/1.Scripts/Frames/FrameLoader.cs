@@ -1,4 +1,5 @@
 using System.Collections;
+using System.Globalization;
 using UnityEngine;
 
 class FrameLoader : MonoBehaviour
@@ -21,10 +22,10 @@ class FrameLoader : MonoBehaviour
 			
         	string[] words = l.Split('\t');
 			
-			Positions.Add(words[0], new Rect(	float.Parse(words[1]), 
-												float.Parse(words[2]), 
-												float.Parse(words[3]), 
-												float.Parse(words[4])));
+			Positions.Add(words[0], new Rect(	float.Parse(words[1], CultureInfo.InvariantCulture), 
+												float.Parse(words[2], CultureInfo.InvariantCulture), 
+												float.Parse(words[3], CultureInfo.InvariantCulture), 
+												float.Parse(words[4], CultureInfo.InvariantCulture)));
 		}
 	}
 	
