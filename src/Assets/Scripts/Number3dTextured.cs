@@ -54,16 +54,17 @@ public class Number3dTextured : MonoBehaviour {
 	
 	void ShowValue(int p_nValue)
 	{
-		string value = p_nValue.ToString().PadLeft(m_Digits.Length, '0');
+		string value = p_nValue.ToString();
+		int l_nPad = m_Digits.Length - value.Length;
 		for(int i=0;i< m_Digits.Length;i++)
 		{
-			if(value.Length<=i)
+			if(i<l_nPad)
 			{	
 				m_Digits[i].Value = 0;
 			}
 			else
 			{
-				m_Digits[i].Value = int.Parse(value.Substring(i,1));
+				m_Digits[i].Value = int.Parse(value.Substring(i-l_nPad,1));
 			}
 		}
 	}
