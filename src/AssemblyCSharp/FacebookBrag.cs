@@ -3,8 +3,8 @@ using System.Collections;
 
 public class FacebookBrag : Frame2dManager
 {
-	const int LEVEL_SURVIVAL = -3;
-	const int LEVEL_BLITZ = -1;
+	const int LEVEL_SURVIVAL = (int)LevelController.eMode.Survival;
+	const int LEVEL_BLITZ = (int)LevelController.eMode.Blitz;
 
 	bool inUse;
 	public string m_sId;

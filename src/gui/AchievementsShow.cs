@@ -138,9 +138,9 @@ public class AchievementsShow : Frame2dManager
 	}
 	
 	private void SetBtns(){
-		((FrameBtn2State)m_Frames[(int)eFrames.BtnLeft]).m_State = (FrameBtn2State.eState)(m_nCurrentPage ==1 ? 0 : 1);
-		((FrameBtn2State)m_Frames[(int)eFrames.BtnRight]).m_State = (FrameBtn2State.eState)(m_nCurrentPage ==m_Achievements.m_nMissionMax ? 0 : 1);
-		((FrameBtn2State)m_Frames[(int)eFrames.BtnFb]).m_State = (FrameBtn2State.eState)(m_Achievements.m_nMissionCurrent == -1 || m_nCurrentPage < m_Achievements.m_nMissionCurrent ? 1 : 0);
+		((FrameBtn2State)m_Frames[(int)eFrames.BtnLeft]).m_State = m_nCurrentPage ==1 ? FrameBtn2State.eState.Disabled : FrameBtn2State.eState.Normal;
+		((FrameBtn2State)m_Frames[(int)eFrames.BtnRight]).m_State = m_nCurrentPage ==m_Achievements.m_nMissionMax ? FrameBtn2State.eState.Disabled : FrameBtn2State.eState.Normal;
+		((FrameBtn2State)m_Frames[(int)eFrames.BtnFb]).m_State = m_Achievements.m_nMissionCurrent == -1 || m_nCurrentPage < m_Achievements.m_nMissionCurrent ? FrameBtn2State.eState.Normal : FrameBtn2State.eState.Disabled;
 	}
 	#endregion
 }

@@ -120,8 +120,8 @@ public class Gallery : Frame2dManager
 			TTri.SequenceStop(0);
 			TTri.SequenceStart(1);
 		}
-		((FrameBtn2State)m_Frames[(int)eFrames.Left]).State = (FrameBtn2State.eState)(CurrentAchievement ==1 ? 0 : 1);
-		((FrameBtn2State)m_Frames[(int)eFrames.Right]).State = (FrameBtn2State.eState)(CurrentAchievement ==m_Achievements.m_nMissionMax ? 0 : 1);
+		((FrameBtn2State)m_Frames[(int)eFrames.Left]).State = CurrentAchievement ==1 ? FrameBtn2State.eState.Disabled : FrameBtn2State.eState.Normal;
+		((FrameBtn2State)m_Frames[(int)eFrames.Right]).State = CurrentAchievement ==m_Achievements.m_nMissionMax ? FrameBtn2State.eState.Disabled : FrameBtn2State.eState.Normal;
 		
 		((FrameBtn2State)m_Frames[(int)eFrames.Achievement]).State = FrameBtn2State.eState.Normal;
 		((FrameBtn2State)m_Frames[(int)eFrames.Back]).State = FrameBtn2State.eState.Normal;

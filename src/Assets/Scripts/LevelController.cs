@@ -107,7 +107,7 @@ public class LevelController : MonoBehaviour
 		m_ScreenEnd.MapBtnEvent((int)Frame2dManager.MainFrameSons.Btn2, Handle_FacebookClick);
 
 		if(Defines.PREMIUM){
-			m_ScreenEnd.m_Frames[2].enabled = false;
+			m_ScreenEnd.m_Frames[(int)Frame2dManager.MainFrameSons.Btn2].enabled = false;
 		}
 		m_ScreenEnd.MapBtnEvent((int)Frame2dManager.MainFrameSons.Btn3,  Handle_EndGameClick);
 		m_ScreenEnd.MapBtnEvent((int)Frame2dManager.MainFrameSons.Btn4,  Handle_RestartClick);

@@ -61,10 +61,10 @@ public abstract class Achievement : MonoBehaviour
 		    m_bIsApplied = true;
 		    break;
 		case eApplicable.Blitz:
-			m_bIsApplied = -1 == p_nLevel;
+			m_bIsApplied = (int)LevelController.eMode.Blitz == p_nLevel;
 			break;
 		case eApplicable.Survival:
-			m_bIsApplied = -3 == p_nLevel;
+			m_bIsApplied = (int)LevelController.eMode.Survival == p_nLevel;
 			break;
 		case eApplicable.Fruits:
 			m_bIsApplied = 0 <= p_nLevel;

@@ -52,16 +52,16 @@ public class EffectManager:MonoBehaviour{
 
 			var l_Attack = UnityEngine.Random.Range(1,100);
 			if(l_Attack<16){
-				audio.PlayOneShot(m_Sounds[8+(int)Mathf.Log(l_Attack,2)]);
+				audio.PlayOneShot(m_Sounds[(int)eSounds.Muore1+(int)Mathf.Log(l_Attack,2)]);
 			}
 			
 			if( (sender as Fruit).MustExplode){							
 				EffectSpot(sender,l_fScale,EffectManager.eFx.HitSopra);
-				audio.PlayOneShot(m_Sounds[2+l_nIndexHit]);
+				audio.PlayOneShot(m_Sounds[(int)eSounds.Hit1+l_nIndexHit]);
 			}				
 			else{
 				EffectSpot(sender,l_fScale,EffectManager.eFx.HitWrong);
-				audio.PlayOneShot(m_Sounds[5+l_nIndexHit]);
+				audio.PlayOneShot(m_Sounds[(int)eSounds.Wrong1+l_nIndexHit]);
 			}
 		}	
 		else{

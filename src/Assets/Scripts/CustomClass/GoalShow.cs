@@ -39,8 +39,8 @@ public class GoalShow:Frame2dManager {
 			var TweenFrameSize2 = new TweenFrameSize();				
 			TweenFrameSize1.Init(new float[]{-.5f,-.5f},TweenEase.eFunction.Linear,.01f,0,Tween.eTransform.Proportional);						
 			TweenFrameSize2.Init(new float[]{1f,1f},TweenEase.eFunction.OutBounce,0.8f+(0.1f*l_nFrameIndex),(0.1f*l_nFrameIndex),Tween.eTransform.Proportional);			
-			m_Tweens[l_nFrameIndex+1].AddTween(TweenFrameSize1,0);				
-			m_Tweens[l_nFrameIndex+1].AddTween(TweenFrameSize2,1);				
+			m_Tweens[l_nFrameIndex+(int)eFrames.FruttoOk1].AddTween(TweenFrameSize1,0);				
+			m_Tweens[l_nFrameIndex+(int)eFrames.FruttoOk1].AddTween(TweenFrameSize2,1);				
 				
 			var TweenFrameColor1 = new TweenFrameColor();				
 			var TweenFrameColor2 = new TweenFrameColor();

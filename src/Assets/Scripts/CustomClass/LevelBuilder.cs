@@ -184,15 +184,15 @@ public partial class LevelBuilder:MonoBehaviour{
 	public LevelData LevelBuild(int p_nLevel){			
 		LevelClear();		
 		LevelData l_CurrentLevel=null;		
-		if(p_nLevel==-3){
+		if(p_nLevel==(int)LevelController.eMode.Survival){
 			l_CurrentLevel = LevelSurvivalCreate();			
 			ActivateSet(UnityEngine.Random.Range(0,m_nBackgrounds));
 		}	
-		else if(p_nLevel==-2){
+		else if(p_nLevel==(int)LevelController.eMode.Vs){
 			l_CurrentLevel = LevelVsCreate();			
 			ActivateSet(UnityEngine.Random.Range(0,m_nBackgrounds));
 		}
-		else if(p_nLevel==-1){
+		else if(p_nLevel==(int)LevelController.eMode.Blitz){
 			l_CurrentLevel = LevelBlitzCreate();			
 			ActivateSet(UnityEngine.Random.Range(0,m_nBackgrounds));
 		}
