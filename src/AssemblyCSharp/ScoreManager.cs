@@ -473,7 +473,7 @@ public class ScoreManager : MonoBehaviour
 		}
 		else if(m_nMultiplier != 6)
 		{
-			m_nMultiplier = (int)Mathf.Min(m_nMultiplier + 1, 6);
+			m_nMultiplier = Mathf.Min(m_nMultiplier + 1, 6);
 
 			audio.PlayOneShot(m_Sounds[(int)eSounds.Multi]);
 

@@ -18,7 +18,7 @@ public class Number3dTextured : MonoBehaviour {
 		
 		set {
 			m_nValue = value;
-			m_nIncrement = (int)(m_nValue - m_nValueTemp)/5;
+			m_nIncrement = (m_nValue - m_nValueTemp)/5;
 		}
 	}
 	

@@ -22,11 +22,11 @@ public class Plane2dAnim : MonoBehaviour
 		{
 				if(val>m_vAnimationSize.x)
 				{
-					m_vAnimationSize.x = (float)val;
+					m_vAnimationSize.x = val;
 				}
 		}
 		
-		m_vAnimationSize.y = (float)m_nAnimationFrames.Length;
+		m_vAnimationSize.y = m_nAnimationFrames.Length;
 		
 		if(m_vAnimationSize.x==0 || m_vAnimationSize.y==0)
 		{

@@ -218,7 +218,7 @@ public partial class LevelBuilder:MonoBehaviour{
 			((TableObject)l_TableElem.Value).State = TableObject.eState.LevelOver;
 		}
 		foreach(var l_TableElem in m_Stains){
-			((TableObject)l_TableElem).State = TableObject.eState.LevelOver;
+			l_TableElem.State = TableObject.eState.LevelOver;
 		}
 		m_ThingsOnTable.Clear();
 		m_Stains.Clear();

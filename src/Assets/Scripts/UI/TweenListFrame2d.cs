@@ -47,7 +47,7 @@ public class TweenListFrame2d : TweenListPilot
 			f.m_Coordinates.x = m_FirstElement.x + (ElementSize+DistanceBetweenElements)*i;
 			TweenIdle ti = new TweenIdle();
 			ti.Init(null, TweenEase.eFunction.Linear, 1.0f, 0.0f, Tween.eTransform.Relative);
-			m_Items[i].AddTween( (Tween)ti, SequenceNumber );
+			m_Items[i].AddTween( ti, SequenceNumber );
 			m_Items[i].SetLoop(SequenceNumber, true);
 			m_Items[i].SequenceStart(SequenceNumber);
 		}
@@ -70,7 +70,7 @@ public class TweenListFrame2d : TweenListPilot
 			TweenFramePosition tr = new TweenFramePosition();
 			tr.Init(OverrideCommon.Vector_Float(travelWay), TweenEase.eFunction.Linear, ForScrollBar, 0.0f, Tween.eTransform.Relative);
 			tr.SetIgnoredData(new bool[]{false, true});
-			m_Items[a].AddTween((Tween)tr, SequenceNumber);
+			m_Items[a].AddTween(tr, SequenceNumber);
 			m_Items[a].SetLoop(SequenceNumber, true);
 			m_Items[a].SequenceStart(SequenceNumber);
 			m_Items[a].SequenceGoTo(SequenceNumber, nPermamente);
@@ -97,9 +97,7 @@ public class TweenListFrame2d : TweenListPilot
 	protected int HowManyOnScreen{
 		get{
 			//la mia area disponibile è da m_FirstElement.x a Screen.width
-			float availableSpace = (float) Screen.width - m_FirstElement.x;
-			//quindi dico quanto è grande ogni cellula
-			float ElementSize = (float)this.ElementSize;
+			float availableSpace = Screen.width - m_FirstElement.x;
 			int nret = 0;
 			while(availableSpace >= ElementSize)
 			{

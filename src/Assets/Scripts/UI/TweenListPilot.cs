@@ -61,7 +61,7 @@ public abstract class TweenListPilot : MonoBehaviour {
 	public virtual void Move(float p_nPercent)
 	{
 		//True se presente limiti alla lista
-		float NewRequest = (int)m_ListType==(int)eListType.Da_0_a_1 ? Mathf.Clamp(p_nPercent, -m_nPercentCurrent-m_nPercentRequiredMod, 1.0f-m_nPercentCurrent-m_nPercentRequiredMod) : p_nPercent;
+		float NewRequest = m_ListType==eListType.Da_0_a_1 ? Mathf.Clamp(p_nPercent, -m_nPercentCurrent-m_nPercentRequiredMod, 1.0f-m_nPercentCurrent-m_nPercentRequiredMod) : p_nPercent;
 		m_nPercentRequiredMod += NewRequest;
 	}
 
@@ -69,7 +69,7 @@ public abstract class TweenListPilot : MonoBehaviour {
 		get{return m_nPercentCurrent; }
 		set{
 			//True se presente limiti alla lista
-			m_nPercentRequiredMod = (int)m_ListType==(int)eListType.Da_0_a_1 ? Mathf.Clamp(value - m_nPercentCurrent, -m_nPercentCurrent, 1.0f-m_nPercentCurrent) : value;
+			m_nPercentRequiredMod = m_ListType==eListType.Da_0_a_1 ? Mathf.Clamp(value - m_nPercentCurrent, -m_nPercentCurrent, 1.0f-m_nPercentCurrent) : value;
 			PositionSet();
 		}
 	}

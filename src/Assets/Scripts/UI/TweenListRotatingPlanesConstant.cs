@@ -48,7 +48,7 @@ public class TweenListRotatingPlanesConstant : TweenListPilot {
 		{
 			m_Items[a] = (ElementoCatalogo) Instantiate(m_Template, m_vStartingPosition, Quaternion.Euler(m_vStartingRotation));
 			InitItemEvents( (ElementoCatalogo) m_Items[a] );
-			InitItemTween( (ElementoCatalogo) m_Items[a] );
+			InitItemTween( m_Items[a] );
 		}
 		ClearList();
 		SelectionChange();
@@ -110,18 +110,18 @@ public class TweenListRotatingPlanesConstant : TweenListPilot {
 		{
 			TweenPosition tp = new TweenPosition();
 			tp.Init(OverrideCommon.Vector_Float(m_vTraiettoria[a]), TweenEase.eFunction.Linear, 1.0f/(1+m_vTraiettoria.Length), (float)a/(1+m_vTraiettoria.Length), Tween.eTransform.Absolute);
-			t.AddTween( (Tween) tp, SequenceNumber);
+			t.AddTween( tp, SequenceNumber);
 		}
 		TweenPosition tr = new TweenPosition();
 		tr.Init(OverrideCommon.Vector_Float(m_vStartingPosition), TweenEase.eFunction.Linear, 1.0f/(1+m_vTraiettoria.Length), (float)m_vTraiettoria.Length/(1+m_vTraiettoria.Length), Tween.eTransform.Absolute);
-		t.AddTween( (Tween) tr, SequenceNumber );
+		t.AddTween( tr, SequenceNumber );
 		
 		TweenSize ts0 = new TweenSize();
 		TweenSize ts1 = new TweenSize();
 		ts0.Init(new float[]{m_vStartingSize.x*m_nEffettoIngrandimento, m_vStartingSize.y*m_nEffettoIngrandimento, m_vStartingSize.z*m_nEffettoIngrandimento}, TweenEase.eFunction.Linear, m_nPercentSelection, 0.0f, Tween.eTransform.Absolute);
-		t.AddTween( (Tween) ts0, SequenceNumber );
+		t.AddTween( ts0, SequenceNumber );
 		ts1.Init(new float[]{m_vStartingSize.x, m_vStartingSize.y, m_vStartingSize.z}, TweenEase.eFunction.Linear, m_nPercentSelection, m_nPercentSelection, Tween.eTransform.Absolute);
-		t.AddTween( (Tween) ts1, SequenceNumber );
+		t.AddTween( ts1, SequenceNumber );
 
 		t.SetLoop(SequenceNumber, true);
 		t.SequenceStart(SequenceNumber);

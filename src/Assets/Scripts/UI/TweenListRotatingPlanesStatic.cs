@@ -39,7 +39,7 @@ public class TweenListRotatingPlanesStatic : TweenListPilot {
 			//1 ogetto uscente a ogni particella
 			m_Items[b].renderer.material.mainTexture = m_Disegni[b];
 			InitItemEvents( (ElementoCatalogo) m_Items[b] );
-			InitItemTween( (ElementoCatalogo) m_Items[b] );
+			InitItemTween( m_Items[b] );
 			m_Items[b].SequenceStep(SequenceNumber, (float)b/a + m_nPercentSelection);
 		}
 		SelectionChange();
@@ -60,18 +60,18 @@ public class TweenListRotatingPlanesStatic : TweenListPilot {
 		{
 			TweenPosition tp = new TweenPosition();
 			tp.Init(OverrideCommon.Vector_Float(m_vTraiettoria[a]), TweenEase.eFunction.Linear, 1.0f/(1+m_vTraiettoria.Length), (float)a/(1+m_vTraiettoria.Length), Tween.eTransform.Absolute);
-			t.AddTween( (Tween) tp, SequenceNumber);
+			t.AddTween( tp, SequenceNumber);
 		}
 		TweenPosition tr = new TweenPosition();
 		tr.Init(OverrideCommon.Vector_Float(m_vStartingPosition), TweenEase.eFunction.Linear, 1.0f/(1+m_vTraiettoria.Length), (float)m_vTraiettoria.Length/(1+m_vTraiettoria.Length), Tween.eTransform.Absolute);
-		t.AddTween( (Tween) tr, SequenceNumber );
+		t.AddTween( tr, SequenceNumber );
 		
 		TweenSize ts0 = new TweenSize();
 		TweenSize ts1 = new TweenSize();
 		ts0.Init(new float[]{m_nEffettoIngrandimento, m_nEffettoIngrandimento, m_nEffettoIngrandimento}, TweenEase.eFunction.Linear, m_nPercentSelection, 0.0f, Tween.eTransform.Absolute);
-		t.AddTween( (Tween) ts0, SequenceNumber );
+		t.AddTween( ts0, SequenceNumber );
 		ts1.Init(new float[]{t.transform.localScale.x, t.transform.localScale.y, t.transform.localScale.z}, TweenEase.eFunction.Linear, m_nPercentSelection, m_nPercentSelection, Tween.eTransform.Absolute);
-		t.AddTween( (Tween) ts1, SequenceNumber );
+		t.AddTween( ts1, SequenceNumber );
 
 		t.SetLoop(SequenceNumber, true);
 		t.SequenceStart(SequenceNumber);
