@@ -43,7 +43,7 @@ public class TweenListFrame2d : TweenListPilot
 		for(int i=0; i< m_Items.Length; i++)
 		{
 			Frame f = m_Items[i].GetComponent(typeof(Frame)) as Frame;
-			//la posizione iniziale Ã¨ quella del primo elemento + la sua grandezza * l'elemento corrente
+			//la posizione iniziale è quella del primo elemento + la sua grandezza * l'elemento corrente
 			f.m_Coordinates.x = m_FirstElement.x + (ElementSize+DistanceBetweenElements)*i;
 			TweenIdle ti = new TweenIdle();
 			ti.Init(null, TweenEase.eFunction.Linear, 1.0f, 0.0f, Tween.eTransform.Relative);
@@ -58,7 +58,7 @@ public class TweenListFrame2d : TweenListPilot
 		float ForScrollBar;
 		float DisegniVisibili = HowManyOnScreen;
 		ForScrollBar = (m_Items.Length*2 - DisegniVisibili)/(m_Items.Length-DisegniVisibili);
-		//ognuno dovrÃ  percorrere tutto lo schermo e mezzo
+		//ognuno dovrà percorrere tutto lo schermo e mezzo
 		Vector2 travelWay = new Vector2(ElementSize+DistanceBetweenElements, 0) * (m_Items.Length*2 - DisegniVisibili);
 		for(int a = 0; a < m_Items.Length; a++)
 		{

@@ -10,7 +10,7 @@ public class TweenListRotatingPlanes : TweenListPilot {
 	public float m_nEffettoIngrandimento = 2.0f;
 	//Quanta rotazione serve per scorrere di 1 con il dito, [di solito 360f / 2 * numRette]
 	public float m_nRiduttoreDitata = 500f;
-	//Tolleranza per distinguere se Ã¨ un click o una ditata [la somma quadra di quanto Ã¨ diversa da ProhibitedArea]
+	//Tolleranza per distinguere se è un click o una ditata [la somma quadra di quanto è diversa da ProhibitedArea]
 	public float m_nTolleranzaClick = 6 * 6;
 	
 	//per inizializzare delle rette in generale
@@ -117,7 +117,7 @@ public class TweenListRotatingPlanes : TweenListPilot {
 		}
 	}
 	
-	//La rotazione Ã¨ completata, conferma diventiamo la nuova rotazione corretta
+	//La rotazione è completata, conferma diventiamo la nuova rotazione corretta
 	private void SelectionChange()
 	{
 		for(int a = 0; a<m_Items.Length; a++)
@@ -160,7 +160,7 @@ public class TweenListRotatingPlanes : TweenListPilot {
 	private void Handle_Move(object sender)
 	{
 		m_bSelectionIsPossible &= ( ((ElementoCatalogo)sender).m_vLatestPerceivedInput - m_vPosizioneDitata ).sqrMagnitude <= m_nTolleranzaClick;
-		//TanfÃ² facendo X di UnitÃ  di spostamento centrale di un dito ruoto tutte quelle in X giri
+		//Tanfò facendo X di Unità di spostamento centrale di un dito ruoto tutte quelle in X giri
 		if(!m_bSelectionIsPossible)
 		{
 			Move ( ((ElementoCatalogo)sender).Rotation / m_nRiduttoreDitata);
