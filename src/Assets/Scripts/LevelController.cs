@@ -3,7 +3,7 @@ using System;
 using UnityEngine;
 using System.Collections;
 using System.Globalization;
-public class LevelData	//It has to match what's declared in the filesLevelStudy.txt
+public class LevelData	//It has to match what's declared in Levels.txt
 {
 	public int Goal;
 	public int FruitsPerWave;

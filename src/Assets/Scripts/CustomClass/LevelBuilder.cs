@@ -261,24 +261,24 @@ public partial class LevelBuilder:MonoBehaviour{
 	private TableObject InstantiateTableObject(bool p_bFruit,int p_Type){
 		var l_vPositionKey = RandomPosition();
 		Vector3 l_vPosition = new Vector3 (l_vPositionKey.x,FruitHeight(l_vPositionKey),l_vPositionKey.y);
-		TableObject l_NewFruit=null;
+		TableObject l_NewObject=null;
 		
 		if(p_bFruit){
-			l_NewFruit = Instantiate(m_FruitTemplates[p_Type]) as Fruit;
-			l_NewFruit.m_sTexturePath = m_sTexturePathFruit;
+			l_NewObject = Instantiate(m_FruitTemplates[p_Type]) as Fruit;
+			l_NewObject.m_sTexturePath = m_sTexturePathFruit;
 		}
 		else{
-			l_NewFruit = Instantiate(m_BonusTemplates[p_Type]) as Bonus;
-			l_NewFruit.m_sTexturePath = m_sTexturePathBonus;
+			l_NewObject = Instantiate(m_BonusTemplates[p_Type]) as Bonus;
+			l_NewObject.m_sTexturePath = m_sTexturePathBonus;
 		}
-		l_NewFruit.transform.position = l_vPosition;												
+		l_NewObject.transform.position = l_vPosition;												
 		
-		l_NewFruit.Hit +=new EventWithoutParams(Handle_HitOrExploded);
-		l_NewFruit.Explode +=new EventWithoutParams(Handle_HitOrExploded);
-		l_NewFruit.Disappear +=new EventWithoutParams(Handle_Disappeared);
-		l_NewFruit.Init();
-		m_ThingsOnTable.Add(l_vPositionKey,l_NewFruit);
-		return l_NewFruit;
+		l_NewObject.Hit +=new EventWithoutParams(Handle_HitOrExploded);
+		l_NewObject.Explode +=new EventWithoutParams(Handle_HitOrExploded);
+		l_NewObject.Disappear +=new EventWithoutParams(Handle_Disappeared);
+		l_NewObject.Init();
+		m_ThingsOnTable.Add(l_vPositionKey,l_NewObject);
+		return l_NewObject;
 	}	
 	
 }

@@ -128,8 +128,8 @@ public sealed class GoogleAnalyticsHelper : MonoBehaviour
 	//Util function to calculate the epoch time for google analytics cookie
 	private long GetEpochTime() 
 	{
-	    TimeSpan variavile = DateTime.Now.Subtract(Convert.ToDateTime("1/1/1970 0:00:00 AM")) ;
-    	long t = ((variavile.Days*24+variavile.Hours)*60+variavile.Minutes)*60+variavile.Seconds;
+	    TimeSpan l_TimeSinceEpoch = DateTime.Now.Subtract(Convert.ToDateTime("1/1/1970 0:00:00 AM")) ;
+    	long t = ((l_TimeSinceEpoch.Days*24+l_TimeSinceEpoch.Hours)*60+l_TimeSinceEpoch.Minutes)*60+l_TimeSinceEpoch.Seconds;
     	return t;
 	}
 	#endregion
