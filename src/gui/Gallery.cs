@@ -24,15 +24,15 @@ public class Gallery : Frame2dManager
 	protected void Start(){
 			Tween tweenTemp;
 			Tween tweenTemp2;
-			foreach (TweenUser TTri in m_TweenBtns){
+			foreach (TweenUser tweenBtn in m_TweenBtns){
 				tweenTemp = new TweenFrameColor();
 				tweenTemp2 = new TweenFrameColor();
 				tweenTemp.Init(new float[4]{1f,1f,1f,0.0f}, TweenEase.eFunction.Linear, m_nTimeToDisappearFade, 0.0f, Tween.eTransform.Absolute);
 				tweenTemp.SetIgnoredData(new bool[4]{true,true,true,false});
 				tweenTemp2.Init(new float[4]{1f,1f,1f,1f}, TweenEase.eFunction.Linear, 0.1f, 0f, Tween.eTransform.Absolute);
 				tweenTemp2.SetIgnoredData(new bool[4]{true,true,true,false});
-				TTri.AddTween(tweenTemp, 0);
-				TTri.AddTween(tweenTemp2, 1);
+				tweenBtn.AddTween(tweenTemp, 0);
+				tweenBtn.AddTween(tweenTemp2, 1);
 				}
 		
 		((FrameBtn)m_Frames[(int)eFrames.Left]).OnClick += LeftOnClick;
@@ -72,8 +72,8 @@ public class Gallery : Frame2dManager
 		if (m_nTimeToDisappearCurrent > 0){
 			m_nTimeToDisappearCurrent -= Time.fixedDeltaTime;
 			if (m_nTimeToDisappearCurrent <= 0)
-				foreach (TweenUser TTri in m_TweenBtns){
-					TTri.SequenceStart(0);
+				foreach (TweenUser tweenBtn in m_TweenBtns){
+					tweenBtn.SequenceStart(0);
 				}
 		} else if (m_nTimeToDisappearCurrent > -m_nTimeToDisappearFade) {
 			m_nTimeToDisappearCurrent -= Time.fixedDeltaTime;
@@ -116,9 +116,9 @@ public class Gallery : Frame2dManager
 		
 	private void SetBtns(){
 		m_nTimeToDisappearCurrent = m_nTimeToDisappear;
-		foreach (TweenUser TTri in m_TweenBtns){
-			TTri.SequenceStop(0);
-			TTri.SequenceStart(1);
+		foreach (TweenUser tweenBtn in m_TweenBtns){
+			tweenBtn.SequenceStop(0);
+			tweenBtn.SequenceStart(1);
 		}
 		((FrameBtn2State)m_Frames[(int)eFrames.Left]).State = CurrentAchievement ==1 ? FrameBtn2State.eState.Disabled : FrameBtn2State.eState.Normal;
 		((FrameBtn2State)m_Frames[(int)eFrames.Right]).State = CurrentAchievement ==m_Achievements.m_nMissionMax ? FrameBtn2State.eState.Disabled : FrameBtn2State.eState.Normal;

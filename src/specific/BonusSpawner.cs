@@ -51,9 +51,9 @@ public class BonusSpawner
 
 	private Bonus.eType NewBonus(){
 		if (m_nNextCome.Count == 0) FillComeList();
-  		int nn = m_nNextCome[0];
+  		int nBonus = m_nNextCome[0];
   		m_nNextCome.RemoveAt(0);
-		return (Bonus.eType)nn;
+		return (Bonus.eType)nBonus;
 	}
 	#endregion
 }
