@@ -28,6 +28,12 @@ public class BonusTests
 			else
 				Assert.True(l_nTime >= 30);
 		}
+		// each bag of sixteen is shuffled whole: the Coin put in first is not always the last out
+		l_Spawner.Init(null, LevelController.eMode.Normal);
+		bool l_bOtherLast = false;
+		for(int i = 0; i < 640; i++)
+			l_bOtherLast |= l_Spawner.TimePasses(20) != Bonus.eType.Coin && i % 16 == 15;
+		Assert.True(l_bOtherLast);
 
 		Game.PlayNow(LevelController.eMode.Normal, 0);
 		ScoreManager l_Score = Game.Find<ScoreManager>();

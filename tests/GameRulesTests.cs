@@ -69,6 +69,12 @@ public class GameRulesTests
 			l_Three.Sort();
 			Assert.Equal(new[] { Fruit.eType.Mela, Fruit.eType.Mela, Fruit.eType.Banana }, l_Three.ToArray());
 		}
+		// each bag is shuffled whole: the Mela put in first is not always the last out
+		l_Spawner.Init(l_Data, LevelController.eMode.Normal);
+		bool l_bBananaLast = false;
+		for(int i = 0; i < 180; i++)
+			l_bBananaLast |= l_Spawner.TimePasses(10) == Fruit.eType.Banana && i % 3 == 2;
+		Assert.True(l_bBananaLast);
 	}
 
 	[Fact]
@@ -78,13 +84,13 @@ public class GameRulesTests
 		HashSet<Vector2> l_Places = new HashSet<Vector2>();
 		foreach(Fruit l_Fruit in Host.SceneComponents<Fruit>())
 			if(l_Fruit.State == TableObject.eState.Alive)
-				l_Places.Add(new Vector2(l_Fruit.transform.position.x, l_Fruit.transform.position.z));
-		while(l_Places.Count < 55)
+				l_Places.Add(new Vector2((float)System.Math.Round(l_Fruit.transform.position.x, 2), (float)System.Math.Round(l_Fruit.transform.position.z, 2)));
+		while(l_Places.Count < 60)
 		{
 			Vector3 l_vPosition = Game.Spawn(Fruit.eType.Mela).transform.position;
-			Assert.True(l_Places.Add(new Vector2(l_vPosition.x, l_vPosition.z)), "taken: " + l_vPosition);
-			Assert.InRange(l_vPosition.x, -4.5f, 4.5f);
-			Assert.InRange(l_vPosition.z, -5.5f, 5.5f);
+			Assert.True(l_Places.Add(new Vector2((float)System.Math.Round(l_vPosition.x, 2), (float)System.Math.Round(l_vPosition.z, 2))), "taken: " + l_vPosition);
+			Assert.InRange(l_vPosition.x, -4.5f, 3f);
+			Assert.InRange(l_vPosition.z, -5.5f, 4.41f);
 		}
 		Game.ToMenu();
 	}

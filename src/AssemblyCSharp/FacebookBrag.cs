@@ -99,7 +99,9 @@ public class FacebookBrag : Frame2dManager
 	{
 		if(!inUse) return;
 
-		if(Draw)
+		if(error != null)
+			facebookMustLogin(string.Empty);
+		else if(Draw)
 			facebookLoggedIn();
 	}
 	//------------------------------------------------------------------

@@ -44,7 +44,7 @@ public class BonusSpawner
 	private void FillComeList(){
 		for (int i=0; i<m_nProbability.Length; i++){
   			for (int j=m_nProbability[i]; j>0; j--){
-  				m_nNextCome.Insert(Random.Range(0, m_nNextCome.Count), i);
+  				m_nNextCome.Insert(Random.Range(0, m_nNextCome.Count + 1), i);
   			} 
 		}
 	}

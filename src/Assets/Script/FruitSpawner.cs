@@ -55,7 +55,7 @@ public class FruitSpawner
 		{
 			for(int j = m_LevelData.Probability[i];j>0;j--)
 			{
-				m_nNextFruitsToCome.Insert(Random.Range(0, m_nNextFruitsToCome.Count),  i);
+				m_nNextFruitsToCome.Insert(Random.Range(0, m_nNextFruitsToCome.Count + 1),  i);
 			}
 		}
 	}

@@ -226,7 +226,9 @@ public partial class LevelBuilder:MonoBehaviour{
 	
 	private Vector2 RandomPosition(){
 		int l_nIterationsNext = m_nIterationsMaxPerPositionGeneration;
-		var l_RequestedPosition = new Vector2 ((int)UnityEngine.Random.Range(0f,m_vPositions.x)*m_vGridStep.x-m_vGrid.x,(int)UnityEngine.Random.Range(0f,m_vPositions.y)*m_vGridStep.y-m_vGrid.y);
+		int l_nColumn = (int)UnityEngine.Random.Range(0f,m_vPositions.x);
+		int l_nRow = (int)UnityEngine.Random.Range(0f,m_vPositions.y);
+		var l_RequestedPosition = new Vector2 (l_nColumn*m_vGridStep.x-m_vGrid.x,l_nRow*m_vGridStep.y-m_vGrid.y);
 		while(m_ThingsOnTable.ContainsKey(l_RequestedPosition)){
 			l_nIterationsNext--;
 			if(l_nIterationsNext<=0){
@@ -234,14 +236,15 @@ public partial class LevelBuilder:MonoBehaviour{
 				break;
 			}				
 			
-			l_RequestedPosition.x += m_vGridStep.x;
-			if(l_RequestedPosition.x > m_vGrid.x){				
-				l_RequestedPosition.x = -m_vGrid.x;
-				l_RequestedPosition.y += m_vGridStep.y;
-				if(l_RequestedPosition.y > m_vGrid.y){					
-					l_RequestedPosition.y = -m_vGrid.y;
+			l_nColumn++;
+			if(l_nColumn >= (int)m_vPositions.x){				
+				l_nColumn = 0;
+				l_nRow++;
+				if(l_nRow >= (int)m_vPositions.y){					
+					l_nRow = 0;
 				}				
 			}			
+			l_RequestedPosition = new Vector2 (l_nColumn*m_vGridStep.x-m_vGrid.x,l_nRow*m_vGridStep.y-m_vGrid.y);
 		}		
 		return l_RequestedPosition;
 	}
