@@ -17,7 +17,16 @@ public static class Player
 		Start(p_sArgs);
 		string l_sLine;
 		while(!Host.QuitRequested && (l_sLine = Console.ReadLine()) != null)
-			Command(l_sLine);
+		{
+			try
+			{
+				Command(l_sLine);
+			}
+			catch(Exception e) when (e is FormatException || e is IndexOutOfRangeException || e is ArgumentException)
+			{
+				m_Out.WriteLine("bad command: " + l_sLine);
+			}
+		}
 		m_Ranking.Stop();
 	}
 	//------------------------------------------------------------------

@@ -9,7 +9,8 @@ public class StartTests
 	{
 		string l_sPrefs = Path.Combine(Game.Dir, "start.txt");
 		Game.Run("--prefs " + l_sPrefs, "quit");
-		string l_sOut = Game.Run("--prefs " + l_sPrefs, "wait 0.3", "screen", "wait 3", "screen", "key Escape", "screen");
+		string l_sOut = Game.Run("--prefs " + l_sPrefs, "wait 0.3", "screen", "wait 3", "screen", "tap 100", "wait x", "key", "key Foo", "key Escape", "screen");
+		Assert.Contains("bad command: tap 100\nbad command: wait x\nbad command: key\nbad command: key Foo\n", l_sOut);
 		Assert.Contains("PopupPledge2\t2", File.ReadAllText(l_sPrefs));
 		Assert.Contains("AdMobAndroid.createBanner BANNER BottomCenter\n", l_sOut);
 		Assert.Contains("Chartboost.CBBinding.init\n", l_sOut);
