@@ -1,3 +1,4 @@
+using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Net;
@@ -96,6 +97,10 @@ public class RankingTests
 		RankingManager l_Ranking = Visit();
 		Assert.Equal(3, l_Ranking.GetVoce("fb_2000").m_Texture.width);
 		Assert.Equal(8, l_Ranking.GetVoce("fb_2001").m_Texture.width);
+		string l_sFail = null;
+		IEnumerator l_Load = ImageLoader.Load(null, s => l_sFail = s, Player.m_Ranking.BaseUrl + "pic/fb_2000.GIF");
+		while(l_Load.MoveNext()) { }
+		Assert.Equal("immagine vuota", l_sFail);
 	}
 
 	[Fact]

@@ -18,7 +18,7 @@ public static class ImageLoader
   
   public static IEnumerator Load(CallbackImmagini p_Callback, CallbackTesto p_Fail, string p_sTexture)
   {
-    if(p_sTexture.EndsWith("gif"))
+    if(p_sTexture.EndsWith("gif", true, null))
     {
       if(p_Fail != null)
         p_Fail("immagine vuota");
@@ -56,13 +56,16 @@ public static class ImageLoader
       if(www.error.Contains("Resolving host timed out"))
       {
         l_nTimeoutTries--;
-        www.Dispose();
         if(l_nTimeoutTries >= 0)
+        {
+          www.Dispose();
           continue; //Riprovo a scaricare immagine
+        }
       }
       
       //Nel caso ci sia un errore inaspettato, termino con errore 
       Debug.Log("Errore caricando l'immagine " + www.url + " " + www.error);
+      www.Dispose();
       if(p_Fail != null)
         p_Fail(p_sTexture);
       yield break; //Interrompo il caricamento asincrono 
