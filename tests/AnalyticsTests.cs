@@ -1,6 +1,9 @@
+using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Net;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -23,8 +26,10 @@ public class AnalyticsTests
 		Host.Run(0.1f);
 		Assert.Empty(l_sHits);
 		l_Helper.Active = true;
+		CultureInfo.CurrentCulture = new CultureInfo("ar-SA");
 		l_Helper.Log("Menu", "Mode", "Blitz", "Level", 3);
 		Host.Run(0.1f);
+		CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
 
 		string l_sHit = Assert.Single(l_sHits);
 		Assert.StartsWith("/__utm.gif?utmwv=", l_sHit);
@@ -32,11 +37,12 @@ public class AnalyticsTests
 		Assert.Contains("&utmp=Menu&utmac=UA-1-1&", l_sHit);
 		Assert.Contains("&utme=5(Mode*Blitz*Level)(3)&utmt=event", l_sHit);
 		Assert.Contains("utmcc=__utma%3D" + PlayerPrefs.GetString("utCookie") + ".", l_sHit);
-		Assert.Matches("__utmz%3D" + PlayerPrefs.GetString("utCookie") + @"\.\d+\.2\.2\.2\.utmcsr", l_sHit);
+		long l_nEpoch = long.Parse(Regex.Match(l_sHit, "__utmz%3D" + PlayerPrefs.GetString("utCookie") + @"\.(\d+)\.2\.2\.2\.utmcsr").Groups[1].Value);
+		Assert.InRange(l_nEpoch, DateTimeOffset.UtcNow.ToUnixTimeSeconds() - 5, DateTimeOffset.UtcNow.ToUnixTimeSeconds());
 		Host.UrlRewrites.Remove("http://www.google-analytics.com/");
 		l_Listener.Stop();
 		typeof(GoogleAnalyticsHelper).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, l_Previous);
-		Object.Destroy(l_Helper.gameObject);
+		UnityEngine.Object.Destroy(l_Helper.gameObject);
 		Host.Step();
 	}
 }

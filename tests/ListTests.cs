@@ -87,7 +87,18 @@ public class ListTests
 		Assert.Equal(3, l_nSelected);
 		Assert.Equal(0, l_Planes.m_Items[3].transform.position.x, 1);
 		Assert.Equal(2, l_Planes.m_Items[3].transform.localScale.x, 1);
-		Destroy(l_Planes);
+		// emptied while it still turns: nothing left to turn, its planes' materials go with them
+		string l_sErrors = string.Empty;
+		System.Action<string, LogType> l_Log = (s, t) => l_sErrors += t == LogType.Error ? s : string.Empty;
+		Host.Logged += l_Log;
+		Material l_Material = l_Planes.m_Items[0].renderer.material;
+		l_Planes.Move(.5f);
+		l_Planes.InitList(null);
+		Host.Run(.1f);
+		Host.Logged -= l_Log;
+		Assert.Equal(string.Empty, l_sErrors);
+		Assert.True(l_Material == null);
+		Object.Destroy(l_Planes.gameObject);
 
 		TweenListRotatingPlanesStatic l_Static = new GameObject("Static").AddComponent<TweenListRotatingPlanesStatic>();
 		l_Static.m_Template = Template();

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -28,6 +30,8 @@ public class MenuTests
 		}
 		Assert.Equal("3", ((FrameTxtImg)Game.Find<GoalShow>().m_Frames[12]).m_Text);
 		Game.ToMenu();
+		List<ILocalizable> l_Texts = (List<ILocalizable>)typeof(Localization).GetField("LocalizableStuff", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+		Assert.True(l_Texts.TrueForAll(t => (Object)t != null));
 		PlayerPrefs.SetInt("LevelReached", 0);
 		LevelController.startLevel = 0;
 	}

@@ -144,7 +144,7 @@ public class Parts3dTests
 		Rect l_Rect = new Rect(10, 20, 100, 50);
 		Assert.Equal(new Vector2(3, 8), MathCommon.LinearProduct(new Vector2(1, 2), new Vector2(3, 4)));
 		Assert.Equal(new Vector3(4, 10, 18), MathCommon.LinearProduct(new Vector3(1, 2, 3), new Vector3(4, 5, 6)));
-		Assert.Equal("60,45,50,25", OverrideCommon.Rect_Inflate(l_Rect, .5f).ToString());
+		Assert.True(new Rect(35, 32.5f, 50, 25) == OverrideCommon.Rect_Inflate(l_Rect, .5f));
 		Assert.Equal(new Vector2(100, 50), OverrideCommon.Rect_Vector_Size(l_Rect));
 		Assert.Equal(new Vector2(10, 20), OverrideCommon.Rect_Vector_Position(l_Rect));
 		Assert.Equal(new float[] { 1, 2 }, OverrideCommon.Vector_Float(new Vector2(1, 2)));

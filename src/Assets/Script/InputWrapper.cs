@@ -13,6 +13,7 @@ public partial class InputWrapper : MonoBehaviour
 
     protected enum eEventCast { Up, Down, Move, Stopped };
     protected InputWrapperListener m_HitListener;
+    protected InputWrapperListener[] m_HitListeners;
     private RaycastComparer m_RaycastComparer = new RaycastComparer();
 
 
@@ -24,6 +25,7 @@ public partial class InputWrapper : MonoBehaviour
         m_nInputSeguiti = Mathf.Clamp(m_nInputSeguiti, 1, InputMax);
         m_bInputPressed = new bool[m_nInputSeguiti];
         m_vInputLatestPosition = new Vector2[m_nInputSeguiti];
+        m_HitListeners = new InputWrapperListener[m_nInputSeguiti];
 
         for (int i = 0; i < m_nInputSeguiti; i++)
         {
@@ -44,6 +46,7 @@ public partial class InputWrapper : MonoBehaviour
 	
 		for(int i=0;i<m_nInputSeguiti;i++)
 		{
+			m_HitListener = m_HitListeners[i];
 			  InputWrapperEventArgs args = new InputWrapperEventArgs();
 			
 			args.InputNum = i;
@@ -75,6 +78,7 @@ public partial class InputWrapper : MonoBehaviour
 	
 			m_vInputLatestPosition[i] = args.PositionNew;
 			m_bInputPressed[i] = bInputPressed;
+			m_HitListeners[i] = m_HitListener;
 		
 		}
     }

@@ -4,7 +4,7 @@ public static class OverrideCommon
 {
 	public static Rect Rect_Inflate(Rect p_In,float p_nMult)
 	{
-			return new Rect(p_In.x+p_In.width*(1-p_nMult),p_In.y+p_In.height*(1-p_nMult),p_In.width*p_nMult,p_In.height*p_nMult);
+			return new Rect(p_In.x+p_In.width*(1-p_nMult)/2,p_In.y+p_In.height*(1-p_nMult)/2,p_In.width*p_nMult,p_In.height*p_nMult);
 	}
 	
 	public static Vector2 Rect_Vector_Size(Rect p_In)

@@ -53,6 +53,11 @@ public class FrameTxtImg : Frame, ILocalizable
 		first = false;
 	}
 	
+	void OnDestroy()
+	{
+		Localization.Unregister(this);
+	}
+	
 	public virtual void MemoryUse()
 	{
 		if(m_sTexture != string.Empty)

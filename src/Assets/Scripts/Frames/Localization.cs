@@ -104,6 +104,11 @@ public class Localization : MonoBehaviour
 	{
 		LocalizableStuff.Add(p_L);
 	}
+
+	public static void Unregister(ILocalizable p_L)
+	{
+		LocalizableStuff.Remove(p_L);
+	}
 	
 	public static string Text(string p_sKey)
 	{

@@ -56,7 +56,8 @@ public class ProgressBar : FrameTxtImg
 	public void SetColor(Color p_c)
 	{
 		color = p_c;
-		texture = new Texture2D(1, 1);
+		if(texture == null)
+			texture = new Texture2D(1, 1);
 		texture.SetPixel(0, 0, color);
 		texture.Apply();
 		m_Style.normal.background = texture;

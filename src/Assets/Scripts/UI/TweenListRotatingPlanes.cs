@@ -39,6 +39,9 @@ public class TweenListRotatingPlanes : TweenListPilot {
 	public void ClearList()
 	{
 		m_nElementoSelezionato = 0;
+		Stop();
+		m_bAdjustRotationIsPossible = false;
+		m_bNewSelection = false;
 		if(m_Items != null)
 		{
 			for(int a = 0; a<m_Items.Length; a++)
@@ -46,6 +49,7 @@ public class TweenListRotatingPlanes : TweenListPilot {
 				m_Items[a].enabled = false;
 				//distruggi la relativa texture...
 				Destroy(m_Items[a].gameObject.renderer.material.mainTexture);
+				Destroy(m_Items[a].gameObject.renderer.material);
 				Destroy(m_Items[a].gameObject);
 			}
 			m_Items = null;

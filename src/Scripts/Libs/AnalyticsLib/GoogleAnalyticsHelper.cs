@@ -128,7 +128,7 @@ public sealed class GoogleAnalyticsHelper : MonoBehaviour
 	//Util function to calculate the epoch time for google analytics cookie
 	private long GetEpochTime() 
 	{
-	    TimeSpan l_TimeSinceEpoch = DateTime.Now.Subtract(Convert.ToDateTime("1/1/1970 0:00:00 AM")) ;
+	    TimeSpan l_TimeSinceEpoch = DateTime.UtcNow.Subtract(new DateTime(1970, 1, 1)) ;
     	long t = ((l_TimeSinceEpoch.Days*24+l_TimeSinceEpoch.Hours)*60+l_TimeSinceEpoch.Minutes)*60+l_TimeSinceEpoch.Seconds;
     	return t;
 	}
