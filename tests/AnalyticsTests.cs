@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Net;
@@ -26,10 +25,11 @@ public class AnalyticsTests
 		Host.Run(0.1f);
 		Assert.Empty(l_sHits);
 		l_Helper.Active = true;
+		CultureInfo l_Culture = CultureInfo.CurrentCulture;
 		CultureInfo.CurrentCulture = new CultureInfo("ar-SA");
 		l_Helper.Log("Menu", "Mode", "Blitz", "Level", 3);
 		Host.Run(0.1f);
-		CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
+		CultureInfo.CurrentCulture = l_Culture;
 
 		string l_sHit = Assert.Single(l_sHits);
 		Assert.StartsWith("/__utm.gif?utmwv=", l_sHit);
@@ -38,11 +38,11 @@ public class AnalyticsTests
 		Assert.Contains("&utme=5(Mode*Blitz*Level)(3)&utmt=event", l_sHit);
 		Assert.Contains("utmcc=__utma%3D" + PlayerPrefs.GetString("utCookie") + ".", l_sHit);
 		long l_nEpoch = long.Parse(Regex.Match(l_sHit, "__utmz%3D" + PlayerPrefs.GetString("utCookie") + @"\.(\d+)\.2\.2\.2\.utmcsr").Groups[1].Value);
-		Assert.InRange(l_nEpoch, DateTimeOffset.UtcNow.ToUnixTimeSeconds() - 5, DateTimeOffset.UtcNow.ToUnixTimeSeconds());
+		Assert.InRange(l_nEpoch, System.DateTimeOffset.UtcNow.ToUnixTimeSeconds() - 5, System.DateTimeOffset.UtcNow.ToUnixTimeSeconds());
 		Host.UrlRewrites.Remove("http://www.google-analytics.com/");
 		l_Listener.Stop();
 		typeof(GoogleAnalyticsHelper).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, l_Previous);
-		UnityEngine.Object.Destroy(l_Helper.gameObject);
+		Object.Destroy(l_Helper.gameObject);
 		Host.Step();
 	}
 }
